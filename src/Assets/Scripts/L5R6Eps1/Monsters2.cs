@@ -1,0 +1,84 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class Monsters2 : MonoBehaviour
+{
+	public GameObject player;
+
+	public int AgressionLvL;
+
+	public float timer;
+
+	public AudioClip Found;
+
+	public bool Disengage;
+
+	public virtual void Start()
+	{
+		player = GameObject.FindGameObjectWithTag("Player");
+		timer = 10;
+		AgressionLvL = 30;
+	}
+
+	public virtual void Update()
+	{
+		bool flag = true;
+		if (timer < Time.time && !Disengage)
+		{
+			timer = Time.time + (float)AgressionLvL;
+			Teleport();
+		}
+		transform.LookAt(player.transform);
+		if (IsPlayerLooking() == flag && CanSeePlayer() == flag && !Disengage)
+		{
+			AudioSource.PlayClipAtPoint(Found, transform.position);
+			timer = Time.time + 1;
+			Disengage = true;
+		}
+		if (Disengage == flag)
+		{
+			player.transform.LookAt(transform);
+			if (!(timer >= Time.time))
+			{
+				Disengage = false;
+				int num = 10000;
+				Vector3 position = transform.position;
+				position.y = num;
+				transform.position = position;
+				timer = Time.time + (float)AgressionLvL;
+			}
+		}
+	}
+
+	public virtual void OnCollisionEnter(Collision other)
+	{
+		Teleport();
+	}
+
+	public virtual void Teleport()
+	{
+		transform.localPosition = player.transform.localPosition;
+		transform.localRotation = player.transform.localRotation;
+		transform.Translate(Vector3.back * UnityEngine.Random.Range(0f, 3f));
+		transform.Translate(Vector3.right * UnityEngine.Random.Range(-3f, 3f));
+		transform.Translate(Vector3.up * UnityEngine.Random.Range(-0.2f, 0.2f));
+		if (!CanSeePlayer())
+		{
+			Teleport();
+		}
+	}
+
+	public virtual bool IsPlayerLooking()
+	{
+		float num = Quaternion.Angle(Camera.main.transform.rotation, transform.rotation);
+		return num > 150f;
+	}
+
+	public virtual bool CanSeePlayer()
+	{
+		RaycastHit hitInfo = default(RaycastHit);
+		Vector3 direction = player.transform.position - transform.position;
+		return Physics.Raycast(transform.position, direction, out hitInfo) && hitInfo.transform.tag == "Player" && hitInfo.distance < 100f;
+	}
+}

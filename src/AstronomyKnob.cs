@@ -1,0 +1,74 @@
+using UnityEngine;
+
+public class AstronomyKnob : MonoBehaviour {
+
+
+    public GameObject Target;
+    public bool rotate;
+    public int rotationSave;
+    public float time;
+
+    public AudioClip[] sound;
+
+
+
+    // Use this for initialization
+    void Start() {
+        float rotateG = 0;
+        SetTargetAngle(0, rotateG);
+        rotateG = 0;
+        SetTargetAngle(2, rotateG);
+        rotateG = 0;
+        SetTargetAngle(1, rotateG);
+        rotateG = Target.transform.localRotation.eulerAngles.y + Random.Range(0,10)*36;
+        SetTargetAngle(1, rotateG);
+   
+
+    }
+
+    // Update is called once per frame
+    void Update() {
+        float rotateG = 0;
+        SetTargetAngle(0, rotateG);
+        rotateG = 0;
+        SetTargetAngle(2, rotateG);
+        bool on = true;
+
+        if (rotate == on) {
+            Target.transform.Rotate(0, Time.deltaTime * 24, 0);
+            time += Time.deltaTime * 24;
+            if (time >= 36) {
+                rotateG = rotationSave + 36;
+                SetTargetAngle(1, rotateG);
+                rotateG = Mathf.Round(Target.transform.localRotation.eulerAngles.y);
+                SetTargetAngle(1, rotateG);
+                rotate = false;
+                time = 0;
+            }
+        }
+
+    }
+
+    private void SetTargetAngle(int axis, float value) {
+        Quaternion rotation = Target.transform.localRotation;
+        Vector3 angles = rotation.eulerAngles;
+        angles[axis] = value;
+        rotation.eulerAngles = angles;
+        Target.transform.localRotation = rotation;
+    }
+
+    void OnMouseDown() {
+      GameObject player = GameObject.FindWithTag("Player");
+        float distance = Vector3.Distance(transform.position, player.transform.position); 
+        if(distance < 0.5f){
+        if (!rotate) {
+            int random = Random.Range(0, sound.Length);
+            audio.clip = sound[random];
+            audio.Play();
+            rotationSave = (int)Target.transform.localRotation.eulerAngles.y;
+
+            rotate = true;
+        }}
+    }
+
+}

@@ -1,0 +1,24 @@
+using System;
+using UnityScript.Lang;
+using UnityEngine;
+using Boo.Lang;
+
+[Serializable]
+public class Ending : MonoBehaviour
+{
+    public Ending()
+    {
+    }
+
+    public virtual void Start()
+    {
+    }
+
+    public virtual void Update()
+    {
+    }
+
+    public virtual void Main()
+    {
+    }
+}

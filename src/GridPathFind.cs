@@ -1,0 +1,121 @@
+using UnityEngine;
+[System.Serializable]
+public class GridPathFind : MonoBehaviour{
+	public GridPath GridScript;
+	public UnityScript.Lang.Array PathWay ;
+	public UnityScript.Lang.Array Targets ;
+	public UnityScript.Lang.Array Waypoints ;
+	public int StartPos;
+	public Transform TargetPos;
+	public int CurrentPoint;
+	public int CurrentN;
+	public bool stop;
+	public bool next;
+	public int TargetNode;
+	public bool Done;
+	public GridPathFind() { PathWay = new UnityScript.Lang.Array(new object[]{typeof(int)}); Targets = new UnityScript.Lang.Array(new object[]{typeof(int)}); Waypoints = new UnityScript.Lang.Array(new object[]{typeof(Vector3)}); }
+	public virtual void Start (){
+		CurrentPoint = 0;
+		CurrentN =0;
+		ValdetecSavingLoadingSystem Controler = (ValdetecSavingLoadingSystem)UnityEngine.Object.FindObjectOfType(typeof(ValdetecSavingLoadingSystem));
+		GridScript = (GridPath) Controler.GetComponent(typeof(GridPath));
+		Waypoints.length = 0;
+		Targets.length = 0;
+		PathWay.length = GridScript.Grid.length;
+		Vector3 CurrentTile = new Vector3(((float) Mathf.RoundToInt(transform.position.x)) ,(float)0,((float) Mathf.RoundToInt(transform.position.z)) );
+		for(int i=0;i <  GridScript.Grid.length;i++){
+			if(object.Equals(CurrentTile, GridScript.Grid[i])){
+				StartPos = i;
+				PathWay[StartPos] = CurrentPoint;
+				Targets.Push(StartPos);
+				break;
+			}
+		}
+	}
+	
+	public virtual void Update (){
+		bool oneTime = true;	
+		while(stop == false){
+			CurrentPoint++;
+			int SizeOfTs = Targets.length;
+			for(int i=0;i <  SizeOfTs;i++){
+				if(stop == oneTime) return;
+					NumberGrid((int) Targets[i]);
+				
+			}
+		}
+		if(stop == oneTime && Done != true){
+			if(Waypoints.length ==0){
+				Waypoints.Push(GridScript.Grid[TargetNode]);
+				CurrentPoint--;
+			}
+			int ckeckClosest = 100;
+			int ints = default(int) ;
+			for(int i=0;i <  Targets.length;i++){
+				float distances = Vector3.Distance((Vector3)GridScript.Grid[TargetNode], (Vector3)GridScript.Grid[(int) Targets[i]]);
+				if(distances !=0 && !(distances  >=  ckeckClosest ) && object.Equals(PathWay[(int) Targets[i]], CurrentPoint) ){
+					ckeckClosest = (int) distances;
+					ints = (int) Targets[i];
+				}
+			}
+			TargetNode = ints;
+			Waypoints.Push(GridScript.Grid[TargetNode]);
+			Vector3 Ray = (Vector3)GridScript.Grid[TargetNode];
+			Debug.DrawLine((Vector3)GridScript.Grid[TargetNode], Ray + new Vector3(0, 1, 0), Color.red);
+			CurrentPoint--;
+			if(CurrentPoint <=0){
+				Done = true;
+			}
+		}
+	}
+	
+	public virtual void NumberGrid ( int target  ){
+		bool oneTime = true;
+		int checkthisOut = default(int) ;
+		checkthisOut = (int) (target-GridScript.sizeOfGrid);
+		CheckTile(checkthisOut);
+		checkthisOut = target + 1;
+		bool obstacleSideCheck1 = default(bool) ;
+		for(int i=0;i <  GridScript.sizeOfGrid;i++){
+			if(target == (i * GridScript.sizeOfGrid)-1){
+					obstacleSideCheck1 = false;
+					break;
+			}
+			obstacleSideCheck1 = true;
+		}
+		if(obstacleSideCheck1 == oneTime){
+			CheckTile(checkthisOut);
+		}
+		checkthisOut = target - 1;
+		bool obstacleSideCheck2 =  default(bool) ;
+		for(int i=0;i <  GridScript.sizeOfGrid;i++){
+			if(target == i*GridScript.sizeOfGrid  ){
+					obstacleSideCheck2 = false;
+					break;
+			}
+			obstacleSideCheck2 = true;
+		}
+		if(obstacleSideCheck2 == oneTime){
+			CheckTile(checkthisOut);
+		}
+		checkthisOut = (int) (target+GridScript.sizeOfGrid);
+		CheckTile(checkthisOut);
+	}
+	
+	public virtual void CheckTile ( int TCheck   ){
+		if (stop != true && TCheck >=0 && TCheck <= GridScript.Grid.length-1){
+			if(PathWay[TCheck] == null && !object.Equals(GridScript.Grid[TCheck], new Vector3 (-1,-1,-1)) ){
+				PathWay[TCheck] = CurrentPoint;
+				Vector3 Ray = (Vector3)GridScript.Grid[TCheck];
+				Debug.DrawLine((Vector3) GridScript.Grid[TCheck], Ray + new Vector3(0, 1, 0), Color.red);
+				Targets.Push(TCheck);
+				CurrentN++;
+				Vector3 distOfMax =  new Vector3(TargetPos.transform.position.x,(float)0,TargetPos.transform.position.z);
+				if(object.Equals(GridScript.Grid[TCheck], distOfMax)){
+					TargetNode = TCheck;
+					stop = true;
+				}
+			}
+		}
+	}
+}

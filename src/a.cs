@@ -1,0 +1,31 @@
+using System;
+using UnityScript.Lang;
+using UnityEngine;
+using Boo.Lang;
+
+[Serializable]
+public class a : MonoBehaviour
+{
+    public int deleteChance;
+
+    public a()
+    {
+    }
+
+    public virtual void Start()
+    {
+        int num = UnityEngine.Random.Range(0, 100);
+        if (deleteChance > num)
+        {
+            UnityEngine.Object.Destroy(gameObject);
+        }
+    }
+
+    public virtual void Update()
+    {
+    }
+
+    public virtual void Main()
+    {
+    }
+}
