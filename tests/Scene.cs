@@ -1,0 +1,84 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts from an empty scene, with the random numbers fixed.
+public abstract class Scene
+{
+    protected Scene()
+    {
+        Host.Reset();
+        UnityEngine.Random.InitState(7);
+    }
+
+    protected static AudioClip Clip(string name, float seconds = 1) => AudioClip.Create(name, (int)(seconds * 1000), 1, 1000, false);
+    protected static Texture2D Tex() => new Texture2D(4, 4);
+
+    // A box: solid, or a trigger zone.
+    protected static GameObject Box(string name, Vector3 position, Vector3 size, string tag = "Untagged", bool trigger = false, Transform parent = null)
+    {
+        var go = Host.Make(name, parent, tag);
+        go.transform.position = position;
+        var box = go.AddComponent<BoxCollider>();
+        box.size = size;
+        box.isTrigger = trigger;
+        return go;
+    }
+
+    protected static GameObject Floor() => Box("Floor", new Vector3(4, -0.05f, 4), new Vector3(20, 0.1f, 20), "Floor");
+
+    // The player as Scene1 has it: standing 0.25 up, a camera at eye height and the torch.
+    protected static GameObject Player(Vector3 position)
+    {
+        var player = Host.Make("Player", null, "Player");
+        player.transform.localScale = new Vector3(0.15f, 0.15f, 0.15f);
+        player.transform.position = position;
+        player.AddComponent<CharacterController>().height = 3.01f;
+        player.AddComponent<CharacterMotor>();
+        player.AddComponent<AudioSource>();
+        var run = player.AddComponent<RunFunction>();
+        run.Cursor = new Texture[] { Tex(), Tex() };
+        run.ouch = new[] { Clip("ouch") };
+        var cam = Host.Make("Camera", player.transform, "MainCamera");
+        cam.transform.localPosition = new Vector3(0, 1, 0);
+        cam.AddComponent<Camera>();
+        cam.AddComponent<ScreenOverlay>().enabled = false;
+        cam.AddComponent<MotionBlur>().enabled = false;
+        cam.AddComponent<GrayscaleEffect>();
+        cam.AddComponent<ColorCorrectionCurves>();
+        return player;
+    }
+
+    protected static Vector3 At(float x, float z) => new Vector3(x, 0.25f, z);
+
+    // What the mouse look does: the player turns to the point, the camera pitches to it.
+    protected static void Face(GameObject player, Vector3 point)
+    {
+        Transform cam = Camera.main.transform;
+        Vector3 d = point - cam.position;
+        player.transform.rotation = Quaternion.LookRotation(new Vector3(d.x, 0, d.z));
+        cam.rotation = Quaternion.LookRotation(d);
+    }
+
+    protected static void ClickAt(GameObject player, Vector3 point)
+    {
+        Face(player, point);
+        Host.Click();
+    }
+
+    // The game's controller at the origin.
+    protected static ValdetecSavingLoadingSystem Controller()
+    {
+        var go = Host.Make("Controller");
+        var save = go.AddComponent<ValdetecSavingLoadingSystem>();
+        save.loading = new[] { Tex() };
+        save.Tips = new[] { "tip" };
+        save.KillAudio = new[] { Clip("dog"), Clip("monte"), Clip("skeleton") };
+        var phys = Host.Prefab("PhysCamera");
+        phys.AddComponent<ScreenOverlay>();
+        save.PhysCamera = phys;
+        return save;
+    }
+}
