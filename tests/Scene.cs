@@ -68,6 +68,23 @@ public abstract class Scene
         Host.Click();
     }
 
+    // A GUI button clicked where OnGUI drew it (GUI rects have their origin top-left).
+    protected static void Button(string text)
+    {
+        var item = System.Linq.Enumerable.First(Host.Gui, g => g.kind == "Button" && g.text == text);
+        Host.MouseAt(item.rect.x + item.rect.width / 2, Screen.height - (item.rect.y + item.rect.height / 2));
+        Host.MouseDown(); Host.Frame();
+        Host.MouseUp(); Host.Frame();
+    }
+
+    // Scene1 with the menu's Start Game taken: the game's objects on.
+    protected static void Started()
+    {
+        Scene1.Build();
+        Scene1.Menu.c = true;
+        Host.Frame();
+    }
+
     // The game's controller at the origin.
     protected static ValdetecSavingLoadingSystem Controller()
     {

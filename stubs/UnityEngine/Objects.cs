@@ -10,7 +10,8 @@ namespace UnityEngine
 
     public class Object
     {
-        public string name;
+        string objectName;
+        public virtual string name { get => objectName; set => objectName = value; }
         [NonSerialized] internal bool destroyed;
 
         // A destroyed object compares equal to null, as Unity's do.
@@ -112,6 +113,7 @@ namespace UnityEngine
     {
         [NonSerialized] internal GameObject go;
         public GameObject gameObject => go;
+        public override string name { get => go.name; set => go.name = value; }
         public Transform transform => go.transform;
         public string tag { get => go.tag; set => go.tag = value; }
         public bool active { get => go.active; set => go.active = value; }
