@@ -126,6 +126,7 @@ namespace UnityEngine
         public Rigidbody rigidbody => go.GetComponent<Rigidbody>();
 
         public Component GetComponent(Type type) => go.GetComponent(type);
+        public T GetComponent<T>() where T : Component => go.GetComponent<T>();
         public Component GetComponentInChildren(Type type) => go.GetComponentInChildren(type);
         public Component[] GetComponentsInChildren(Type type) => go.GetComponentsInChildren(type);
 
