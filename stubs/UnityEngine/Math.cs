@@ -82,7 +82,7 @@ namespace UnityEngine
                 double m10 = 2 * (qx * qy + qz * qw), m11 = 1 - 2 * (qx * qx + qz * qz);
                 double m20 = 2 * (qx * qz - qy * qw), m00 = 1 - 2 * (qy * qy + qz * qz);
                 double ex, ey, ez;
-                if (Math.Abs(m12) > 0.999999)
+                if (Math.Abs(m12) > 0.9999)
                 {
                     ex = m12 < 0 ? Math.PI / 2 : -Math.PI / 2;
                     ey = Math.Atan2(-m20, m00);
