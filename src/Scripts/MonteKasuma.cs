@@ -23,6 +23,12 @@ public class MonteKasuma : MonoBehaviour
     float TimerScream = 0;
     bool PlaySoundScare = false;
     public int Nteleports = 0;
+    public virtual void Start ()
+	{
+		player = GameObject.FindWithTag("Player");
+		Controler = (ValdetecSavingLoadingSystem)FindObjectOfType(typeof(ValdetecSavingLoadingSystem));
+		graphics = (Renderer)GetComponentInChildren(typeof(Renderer));
+	}
     public virtual void Update ()
 	{
 		if (Controler.lvl != 0)

@@ -11,6 +11,7 @@ Mesh mesh = new Mesh();
 mesh.vertices = newVertices;
 mesh.uv = newUV;
 mesh.triangles = newTriangles;
+mesh.RecalculateNormals();
 }
 
 public virtual void Update () {
