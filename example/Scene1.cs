@@ -172,7 +172,7 @@ public static class Scene1
         return door;
     }
 
-    static GameObject Dog()
+    public static GameObject Dog()
     {
         var dog = Host.Prefab("Dog", "Enemy");
         dog.AddComponent<SphereCollider>().radius = 0.1f;
