@@ -38,7 +38,7 @@ public static class Program
         Vector3 left = (Vector3)Scene1.Controller.PlayerPosition[0];
         Click(Door(true));
         Host.Frame(240);
-        Step($"5. The exit door: level {Scene1.Controller.lvl}, player at {Scene1.Player.transform.position}, left level 1 at {left}");
+        Step($"5. The exit door: level {Scene1.Controller.lvl}, player at {At(Scene1.Player.transform.position)}, left level 1 at {At(left)}");
 
         Host.Tap(KeyCode.Escape);
         Host.Frame();
@@ -68,6 +68,8 @@ public static class Program
             Environment.Exit(2);
         }, null, 10000, 10000);
     }
+
+    static string At(Vector3 v) => $"({v.x:0.00}, {v.y:0.00}, {v.z:0.00})";
 
     static void Step(string what, string maze = null)
     {

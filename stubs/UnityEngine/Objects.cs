@@ -24,7 +24,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object o) => o is null ? destroyed : ReferenceEquals(this, o);
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
-        public override string ToString() => name;
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Host.Clone(original, position, rotation);
         public static void Destroy(Object obj) => Host.Destroy(obj);
@@ -38,8 +37,6 @@ namespace UnityEngine
         internal bool inScene;
         internal readonly List<Component> components = new List<Component>();
         public Transform transform { get; }
-
-        public GameObject(string name) : this(name, true) { }
 
         internal GameObject(string name, bool inScene)
         {
@@ -176,7 +173,7 @@ namespace UnityEngine
         public Vector3 localPosition { get => localPos; set => localPos = value; }
         public Quaternion localRotation { get => localRot; set => localRot = value; }
         public Vector3 localScale { get => localScl; set => localScl = value; }
-        public Vector3 lossyScale => par is null ? localScl : Vector3.Scale(par.lossyScale, localScl);
+        internal Vector3 lossyScale => par is null ? localScl : Vector3.Scale(par.lossyScale, localScl);
 
         public Vector3 position
         {
@@ -193,9 +190,9 @@ namespace UnityEngine
         public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 forward => rotation * Vector3.forward;
 
-        public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
+        internal Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 
-        public Vector3 InverseTransformPoint(Vector3 p)
+        internal Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 l = Quaternion.Inverse(rotation) * (p - position), s = lossyScale;
             return new Vector3(l.x / s.x, l.y / s.y, l.z / s.z);

@@ -51,7 +51,6 @@ namespace UnityEngine
         public Rect rect;
         public Texture texture;
         public Color color;
-        public override string ToString() => text ?? "";
     }
 
     public static class GUI
