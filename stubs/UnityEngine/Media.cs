@@ -118,7 +118,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public Material[] sharedMaterials = { new Material() };
+        Material[] sharedMaterials = { new Material() };
         [NonSerialized] bool own;
 
         Material[] Own()
