@@ -120,7 +120,7 @@ public class DogKidRaycastSystem : MonoBehaviour
             }
             if (stoped == true)
             {
-                if (anim.animation.IsPlaying("Dog_Crouch") == false && !(waitTimer >= 1))
+                if (anim.animation.IsPlaying("Dog_Crouch") == false && !(waitTimer >= 3))
                 {
                     anim.animation.Play("Dog_Crouch");
                     if (!audio.isPlaying)

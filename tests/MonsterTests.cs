@@ -58,10 +58,11 @@ public class MonsterTests : Scene
         Host.Frame(60);
         Assert.True(dog.canSeePlayer && dog.stoped);
         Assert.Equal(0, dog.followPlayer);
+        Assert.True(dog.anim.IsPlaying("Dog_Crouch") && dog.GetComponent<AudioSource>().isPlaying);
+        Assert.Contains(dog.GetComponent<AudioSource>().clip, dog.Roar);
         float z = dog.transform.position.z;
         Host.Frame(150);
         Assert.True(dog.transform.position.z > z);
-        Assert.Contains(dog.GetComponent<AudioSource>().clip, dog.Roar);
 
         Host.Reset();
         Corridor();
