@@ -24,30 +24,23 @@ public static class Program
         Button("Start Game");
         Step($"2. Start Game: player {(Scene1.Player.activeInHierarchy ? "on" : "off")}, menu {(Scene1.Menu == null ? "gone" : "still there")}");
 
-        Host.Frame(30);
-        Click(Scene1.TutorialDoor);
-        var maze = NextLevel();
-        Step($"3. The tutorial's door: level {Scene1.Controller.lvl}, Score {Scene1.Controller.Score}", maze);
-
-        Walk(maze);
-        Click(Door(false));
-        maze = NextLevel();
-        Step($"4. The end's door: level {Scene1.Controller.lvl}, Score {Scene1.Controller.Score}", maze);
-
-        Host.Frame(30);
-        Vector3 left = (Vector3)Scene1.Controller.PlayerPosition[0];
-        Click(Door(true));
-        Host.Frame(240);
-        Step($"5. The exit door: level {Scene1.Controller.lvl}, player at {At(Scene1.Player.transform.position)}, left level 1 at {At(left)}");
-
-        Host.Tap(KeyCode.Escape);
-        Host.Frame();
-        Step("6. Esc");
-        Host.Press(KeyCode.Y);
-        Host.Frame();
-        Host.Release(KeyCode.Y);
-        Host.Frame(2);
-        Step($"   Y: loaded {string.Join(", ", Host.LoadedLevels)}; the intro plays again");
+        if (Levels())
+        {
+            Host.Tap(KeyCode.Escape);
+            Host.Frame();
+            Step("6. Esc");
+            Host.Press(KeyCode.Y);
+            Host.Frame();
+            Host.Release(KeyCode.Y);
+            Host.Frame(2);
+            Step($"   Y: loaded {string.Join(", ", Host.LoadedLevels)}; the intro plays again");
+        }
+        else
+        {
+            for (int i = 0; i < 300 && Host.LoadedLevels.Count == 0; i++) Host.Frame();
+            Host.Frame();
+            Step($"   game over: a monster caught the player; after 5 s {string.Join(", ", Host.LoadedLevels)} loads again and the intro plays");
+        }
         Host.Tap(KeyCode.Space);
         Host.Frame();
         Step("   a key skips it: the menu");
@@ -69,6 +62,34 @@ public static class Program
         }, null, 10000, 10000);
     }
 
+    // Steps 3 to 5; false where a monster caught the player on the way (the game's own rules, as in Unity).
+    static bool Levels()
+    {
+        Host.Frame(30);
+        Click(Scene1.TutorialDoor);
+        var maze = NextLevel();
+        if (maze == null) return false;
+        Step($"3. The tutorial's door: level {Scene1.Controller.lvl}, Score {Scene1.Controller.Score}", maze);
+
+        Walk(maze);
+        if (Caught) return false;
+        Click(Door(false));
+        maze = NextLevel();
+        if (maze == null) return false;
+        Step($"4. The end's door: level {Scene1.Controller.lvl}, Score {Scene1.Controller.Score}", maze);
+
+        Host.Frame(30);
+        if (Caught) return false;
+        Vector3 left = (Vector3)Scene1.Controller.PlayerPosition[0];
+        Click(Door(true));
+        Host.Frame(240);
+        if (Caught) return false;
+        Step($"5. The exit door: level {Scene1.Controller.lvl}, player at {At(Scene1.Player.transform.position)}, left level 1 at {At(left)}");
+        return true;
+    }
+
+    static bool Caught => Scene1.Controller.gameOver || Host.LoadedLevels.Count > 0;
+
     static string At(Vector3 v) => $"({v.x:0.00}, {v.y:0.00}, {v.z:0.00})";
 
     static void Step(string what, string maze = null)
@@ -82,7 +103,6 @@ public static class Program
             Console.WriteLine($"   the game's scripts threw (Unity would log it): {e.Key} x{e.Count()}");
         if (Environment.GetEnvironmentVariable("TRACE") != null) foreach (var e in Host.Errors.Take(1)) Console.WriteLine(e);
         Host.Errors.Clear();
-        if (Scene1.Controller != null && Scene1.Controller.gameOver) Console.WriteLine("   game over");
     }
 
     // A GUI button clicked where OnGUI drew it (GUI rects have their origin top-left).
@@ -119,9 +139,11 @@ public static class Program
     static string NextLevel()
     {
         int level = Scene1.Controller.lvl;
-        for (int i = 0; i < 400 && Scene1.Controller.lvl == level; i++) Host.Frame();
+        for (int i = 0; i < 400 && Scene1.Controller.lvl == level && !Caught; i++) Host.Frame();
+        if (Caught) return null;
         maker = (LevelMaker2)UnityEngine.Object.FindObjectOfType(typeof(LevelMaker2));
-        while (maker.timer < maker.deletePieces + 5) Host.Frame();
+        while (maker.timer < maker.deletePieces + 5 && !Caught) Host.Frame();
+        if (Caught) return null;
         size = maker.levelSize;
         cells = new char[size, size];
         for (int x = 0; x < size; x++)
