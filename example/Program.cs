@@ -90,6 +90,13 @@ public static class Program
 
     static bool Caught => Scene1.Controller.gameOver || Host.LoadedLevels.Count > 0;
 
+    static string Where(Exception e)
+    {
+        var game = new System.Diagnostics.StackTrace(e).GetFrames().Select(f => f.GetMethod())
+            .FirstOrDefault(m => m?.DeclaringType?.Assembly == typeof(Piece).Assembly);
+        return game == null ? "the engine" : game.DeclaringType.Name + "." + game.Name;
+    }
+
     static string At(Vector3 v) => $"({v.x:0.00}, {v.y:0.00}, {v.z:0.00})";
 
     static void Step(string what, string maze = null)
@@ -99,7 +106,7 @@ public static class Program
         if (maze != null) Console.Write(maze);
         var text = Host.ScreenText().Trim();
         Console.WriteLine("   screen: " + (text.Length == 0 ? "(no text)" : text.Replace("\n", " | ")));
-        foreach (var e in Host.Errors.GroupBy(e => e.GetType().Name + " " + e.TargetSite?.DeclaringType?.Name + "." + e.TargetSite?.Name))
+        foreach (var e in Host.Errors.GroupBy(e => e.GetType().Name + " in " + Where(e)))
             Console.WriteLine($"   the game's scripts threw (Unity would log it): {e.Key} x{e.Count()}");
         if (Environment.GetEnvironmentVariable("TRACE") != null) foreach (var e in Host.Errors.Take(1)) Console.WriteLine(e);
         Host.Errors.Clear();
