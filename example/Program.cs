@@ -49,10 +49,12 @@ public static class Program
 
     // Some of the game's loops end only when their scene lets them (LevelMaker2 picking its end piece waits for a
     // piece on the last row that is joined to the start). Where a seed's maze has none, say so and stop.
+    static System.Threading.Timer watchdog;
+
     static void Watch()
     {
         int seen = -1;
-        new System.Threading.Timer(_ =>
+        watchdog = new System.Threading.Timer(_ =>
         {
             if (Host.FrameCount != seen) { seen = Host.FrameCount; return; }
             var m = maker ?? Host.FindAll<LevelMaker2>().FirstOrDefault();
