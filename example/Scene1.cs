@@ -26,7 +26,8 @@ public static class Scene1
     public static void Build()
     {
         Host.Scenes["Scene1"] = Build;
-        var player = MakePlayer();
+        var player = MakePlayer(TutorialSpot);
+        AddTorch(player);
         var controller = MakeController();
         var tutorial = Host.Make("Tutorial");
         Box("TutorialFloor", tutorial.transform, TutorialSpot + new Vector3(0, -0.3f, 0), new Vector3(3, 0.1f, 3), "Floor");
@@ -53,11 +54,12 @@ public static class Scene1
         Controller = controller;
     }
 
-    static GameObject MakePlayer()
+    // The player, standing 0.25 above the floor, with its camera at eye height.
+    public static GameObject MakePlayer(Vector3 at)
     {
         var player = Host.Make("Player", null, "Player");
         player.transform.localScale = new Vector3(0.15f, 0.15f, 0.15f);
-        player.transform.position = TutorialSpot;
+        player.transform.position = at;
         player.AddComponent<CharacterController>().height = 3.01f;
         player.AddComponent<CharacterMotor>();
         player.AddComponent<AudioSource>();
@@ -73,7 +75,12 @@ public static class Scene1
         cam.AddComponent<MotionBlur>().enabled = false;
         cam.AddComponent<GrayscaleEffect>();
         cam.AddComponent<ColorCorrectionCurves>();
-        var torch = Host.Make("Torch", cam.transform, "Torch");
+        return player;
+    }
+
+    static void AddTorch(GameObject player)
+    {
+        var torch = Host.Make("Torch", player.GetComponentInChildren(typeof(Camera)).transform, "Torch");
         torch.transform.localPosition = new Vector3(0.3f, -0.2f, 0.5f);
         torch.AddComponent<Light>();
         torch.AddComponent<AudioSource>();
@@ -87,7 +94,6 @@ public static class Scene1
         light.flameMonster3 = Host.Make("MonsterFlame3", torch.transform);
         light.HeartBeat = Silence("heart beat", 0.3f);
         light.FootStep = new[] { Silence("walk"), Silence("run"), Silence("crouch") };
-        return player;
     }
 
     static ValdetecSavingLoadingSystem MakeController()

@@ -29,27 +29,8 @@ public abstract class Scene
 
     protected static GameObject Floor() => Box("Floor", new Vector3(4, -0.05f, 4), new Vector3(20, 0.1f, 20), "Floor");
 
-    // The player as Scene1 has it: standing 0.25 up, a camera at eye height and the torch.
-    protected static GameObject Player(Vector3 position)
-    {
-        var player = Host.Make("Player", null, "Player");
-        player.transform.localScale = new Vector3(0.15f, 0.15f, 0.15f);
-        player.transform.position = position;
-        player.AddComponent<CharacterController>().height = 3.01f;
-        player.AddComponent<CharacterMotor>();
-        player.AddComponent<AudioSource>();
-        var run = player.AddComponent<RunFunction>();
-        run.Cursor = new Texture[] { Tex(), Tex() };
-        run.ouch = new[] { Clip("ouch") };
-        var cam = Host.Make("Camera", player.transform, "MainCamera");
-        cam.transform.localPosition = new Vector3(0, 1, 0);
-        cam.AddComponent<Camera>();
-        cam.AddComponent<ScreenOverlay>().enabled = false;
-        cam.AddComponent<MotionBlur>().enabled = false;
-        cam.AddComponent<GrayscaleEffect>();
-        cam.AddComponent<ColorCorrectionCurves>();
-        return player;
-    }
+    // The player as Scene1 has it, without the torch.
+    protected static GameObject Player(Vector3 position) => Scene1.MakePlayer(position);
 
     protected static Vector3 At(float x, float z) => new Vector3(x, 0.25f, z);
 
