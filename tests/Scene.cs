@@ -13,8 +13,8 @@ public abstract class Scene
         UnityEngine.Random.InitState(7);
     }
 
-    protected static AudioClip Clip(string name, float seconds = 1) => AudioClip.Create(name, (int)(seconds * 1000), 1, 1000, false);
-    protected static Texture2D Tex() => new Texture2D(4, 4);
+    protected static AudioClip Clip(string name, float seconds = 1) => Scene1.Silence(name, seconds);
+    protected static Texture2D Tex() => Scene1.Blank();
 
     // A box: solid, or a trigger zone.
     protected static GameObject Box(string name, Vector3 position, Vector3 size, string tag = "Untagged", bool trigger = false, Transform parent = null)
