@@ -30,8 +30,8 @@ namespace UnityEngine
 
     public class AnimationState
     {
-        public string name;
-        public float length;
+        internal string name;
+        internal float length;
         public float time;
         public float speed = 1;
         internal bool playing;
@@ -82,8 +82,8 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public int width, height;
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        // A blank placeholder: nothing is drawn, so its pixels are not kept.
+        public Texture2D(int width, int height) { }
     }
 
     public class MovieTexture : Texture

@@ -39,9 +39,8 @@ namespace UnityEngine
     [Serializable]
     public class GUIStyle
     {
-        public string name = "";
         public TextAnchor alignment;
-        public static implicit operator GUIStyle(string name) => new GUIStyle { name = name };
+        public static implicit operator GUIStyle(string name) => new GUIStyle();
     }
 
     // One thing that OnGUI drew this frame.
