@@ -78,10 +78,13 @@ public static class Scene1
         return player;
     }
 
-    static void AddTorch(GameObject player)
+    public static LightControl AddTorch(GameObject player)
     {
         var torch = Host.Make("Torch", player.GetComponentInChildren(typeof(Camera)).transform, "Torch");
         torch.transform.localPosition = new Vector3(0.3f, -0.2f, 0.5f);
+        // Its reach for enemies: 2.5 in the world, where the heartbeat fades out.
+        var reach = torch.AddComponent<SphereCollider>();
+        (reach.radius, reach.isTrigger) = (2.5f / player.transform.localScale.x, true);
         torch.AddComponent<Light>();
         torch.AddComponent<AudioSource>();
         var light = torch.AddComponent<LightControl>();
@@ -94,6 +97,7 @@ public static class Scene1
         light.flameMonster3 = Host.Make("MonsterFlame3", torch.transform);
         light.HeartBeat = Silence("heart beat", 0.3f);
         light.FootStep = new[] { Silence("walk"), Silence("run"), Silence("crouch") };
+        return light;
     }
 
     static ValdetecSavingLoadingSystem MakeController()
@@ -184,6 +188,7 @@ public static class Scene1
         dog.AddComponent<SphereCollider>().radius = 0.1f;
         dog.AddComponent<Rigidbody>();
         dog.AddComponent<AudioSource>();
+        dog.AddComponent<SaveSystem>();
         var ai = dog.AddComponent<DogKidRaycastSystem>();
         ai.Roar = new[] { Silence("roar", 2) };
         ai.Movespeed = 0.3f;

@@ -22,7 +22,7 @@ public class GridPathFind : MonoBehaviour{
 		Waypoints.length = 0;
 		Targets.length = 0;
 		PathWay.length = GridScript.Grid.length;
-		Vector3 CurrentTile = new Vector3(((float) Mathf.RoundToInt(transform.position.x)) ,(float)0,((float) Mathf.RoundToInt(transform.position.z)) );
+		Vector3 CurrentTile = new Vector3(((float) Mathf.RoundToInt(transform.position.x / 0.8f) * 0.8f) ,(float)0,((float) Mathf.RoundToInt(transform.position.z / 0.8f) * 0.8f) );
 		for(int i=0;i <  GridScript.Grid.length;i++){
 			if(object.Equals(CurrentTile, GridScript.Grid[i])){
 				StartPos = i;

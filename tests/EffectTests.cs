@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -13,17 +14,10 @@ public class EffectTests : Scene
     {
         var player = Player(At(0, 0));
         Transform cam = Camera.main.transform;
-        var torch = Host.Make("Torch", cam);
-        var light = torch.AddComponent<Light>();
-        var audio = torch.AddComponent<AudioSource>();
-        var reach = torch.AddComponent<SphereCollider>();
-        (reach.radius, reach.isTrigger) = (4, true);
-        var control = torch.AddComponent<LightControl>();
-        control.MainTorch = true;
-        var f = Flames(torch.transform);
-        (control.flame1, control.flame2, control.flame3, control.flameMonster1, control.flameMonster2, control.flameMonster3) = (f[0], f[1], f[2], f[3], f[4], f[5]);
-        control.FootStep = new[] { Clip("walk"), Clip("run"), Clip("crouch") };
-        control.HeartBeat = Clip("heart");
+        var control = Scene1.AddTorch(player);
+        var light = control.light;
+        var audio = control.audio;
+        var f = new[] { control.flame1, control.flame2, control.flame3, control.flameMonster1, control.flameMonster2, control.flameMonster3 };
         var intensities = Enumerable.Range(0, 20).Select(i => { Host.Frame(); return light.intensity; }).Distinct().Count();
         Assert.True(intensities > 10);
         Assert.Equal(1f, cam.localPosition.y);
@@ -36,16 +30,16 @@ public class EffectTests : Scene
         Host.Frame();
         Assert.Same(control.FootStep[1], audio.clip);
         Host.Release(KeyCode.LeftShift);
-        Host.Press(KeyCode.LeftControl);
+        Host.Press(KeyCode.RightControl);
         Host.Frame();
         Assert.Same(control.FootStep[2], audio.clip);
-        Host.Release(KeyCode.LeftControl);
+        Host.Release(KeyCode.RightControl);
         Host.Release(KeyCode.W);
         Host.Frame(30);
         Assert.False(audio.isPlaying);
         Assert.True(f[0].active && !f[3].active);
         Quaternion look = cam.localRotation;
-        var enemy = Box("Enemy", At(0, 0.3f), new Vector3(0.1f, 0.1f, 0.1f), "Enemy");
+        var enemy = Box("Enemy", At(0, 2), new Vector3(0.1f, 0.1f, 0.1f), "Enemy");
         enemy.AddComponent<Rigidbody>();
         Host.Frame(2);
         Assert.True(control.MonsterNear);
@@ -245,17 +239,20 @@ public class EffectTests : Scene
             for (int j = 0; j < 6; j++)
                 if (i != 2 || j == 5) Box("Tile", new Vector3(i * 0.8f, -0.05f, j * 0.8f), new Vector3(0.6f, 0.1f, 0.6f), "Floor");
         var finder = Host.Make("Finder").AddComponent<GridPathFind>();
+        finder.transform.position = new Vector3(0.8f, 0, 0.1f);
         finder.TargetPos = Host.Make("Target").transform;
         finder.TargetPos.position = new Vector3(5 * 0.8f, 0, 0);
-        Host.Frame();
+        var frame = new Thread(() => Host.Frame()) { IsBackground = true };
+        frame.Start();
+        Assert.True(frame.Join(5000), "the finder's frame never ends");
         Assert.Equal(36, grid.Grid.length);
         Assert.Equal(new Vector3(-1, -1, -1), grid.Grid[2 * 6 + 1]);
-        Assert.Equal(15, finder.PathWay[finder.TargetNode]);
-        Assert.Equal(0, finder.PathWay[0]);
+        Assert.Equal(14, finder.PathWay[finder.TargetNode]);
+        Assert.Equal(0, finder.PathWay[6]);
         Assert.All(Enumerable.Range(0, 5), j => Assert.Null(finder.PathWay[2 * 6 + j]));
         while (!finder.Done && Host.FrameCount < 40) Host.Frame();
         Assert.True(finder.Done);
-        Assert.Equal(15, finder.Waypoints.length);
+        Assert.Equal(14, finder.Waypoints.length);
         Assert.Equal(finder.TargetPos.position, finder.Waypoints[0]);
     }
 

@@ -66,6 +66,11 @@ public class LevelTests : Scene
         Assert.DoesNotContain(Host.Gui, g => save.loading.Contains(g.texture));
         Assert.Contains("Score:10", Host.ScreenText());
         Assert.Contains(Host.Gui, g => g.text == "o");
+        var dogs = Host.FindAll<DogKidRaycastSystem>();
+        Assert.NotEmpty(dogs);
+        save.save = true;
+        Host.Frame();
+        Assert.All(dogs, dog => Assert.False(dog.gameObject.activeInHierarchy));
     }
 
     [Fact]

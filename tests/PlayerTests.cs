@@ -119,6 +119,14 @@ public class PlayerTests : Scene
         Host.Press(KeyCode.Tab);
         Host.Frame();
         Assert.Equal(new Texture[] { map.d, near.texture, map.CurrentText }, Host.Gui.Where(g => g.kind == "DrawTexture").Select(g => g.texture));
+        player.transform.rotation = Quaternion.Euler(0, 90, 0);
+        Host.Frame();
+        var drawn = Host.Gui.Where(g => g.kind == "DrawTexture").ToList();
+        GuiItem arrow = drawn.Last();
+        Assert.Equal(-90f, arrow.angle);
+        Assert.Equal(arrow.rect.x + arrow.rect.width / 2, arrow.pivot.x, 3);
+        Assert.Equal(arrow.rect.y + arrow.rect.height / 2, arrow.pivot.y, 3);
+        Assert.Equal(0f, drawn[0].angle);
         player.transform.position = At(3, 0);
         Host.Frame();
         Assert.Same(far.mapTexture[2], far.texture);

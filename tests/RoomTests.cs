@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -96,6 +97,17 @@ public class RoomTests : Scene
         Assert.True(room.path <= 6 || room.path >= 42);
         Assert.True(blocks[room.path] == null);
         Assert.InRange(blocks.Count(b => b == null), 3, 48);
+        for (int n = 0; n < 8; n++)
+        {
+            room = Host.Make("TrapRoom").AddComponent<TrapRoomLoading>();
+            (room.piece, room.LastPath) = (Host.Prefab("Block"), new int[49]);
+            Host.Frame();
+            var open = Enumerable.Range(0, 49).Where(i => (GameObject)room.Objects[i] == null).ToList();
+            var joined = new List<int> { 24 };
+            for (int k = 0; k < joined.Count; k++)
+                joined.AddRange(open.Where(i => !joined.Contains(i) && (System.Math.Abs(i - joined[k]) == 7 || System.Math.Abs(i - joined[k]) == 1 && i / 7 == joined[k] / 7)));
+            Assert.Equal(open.Count, joined.Count);
+        }
     }
 
     static GameObject Wall(Vector3 at, string tag = "wall") => Box("Wall", at, new Vector3(0.8f, 1, 0.05f), tag);

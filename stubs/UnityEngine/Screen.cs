@@ -50,14 +50,19 @@ namespace UnityEngine
         public Rect rect;
         public Texture texture;
         public Color color;
+        public float angle;
+        public Vector2 pivot;
     }
 
     public static class GUI
     {
         public static Color color = Color.white;
+        // The turn that GUIUtility.RotateAroundPivot gives what is drawn after it in this OnGUI call.
+        internal static float angle;
+        internal static Vector2 pivot;
 
         static void Draw(string kind, Rect r, string text, Texture tex) =>
-            Host.gui.Add(new GuiItem { kind = kind, rect = r, text = text, texture = tex, color = color });
+            Host.gui.Add(new GuiItem { kind = kind, rect = r, text = text, texture = tex, color = color, angle = angle, pivot = pivot });
 
         public static void Label(Rect r, string text) => Draw("Label", r, text, null);
         public static void Label(Rect r, string text, GUIStyle style) => Draw("Label", r, text, null);
@@ -86,7 +91,7 @@ namespace UnityEngine
 
     public static class GUIUtility
     {
-        public static void RotateAroundPivot(float angle, Vector2 pivotPoint) { }
+        public static void RotateAroundPivot(float angle, Vector2 pivotPoint) => (GUI.angle, GUI.pivot) = (angle, pivotPoint);
     }
 
     public class GUIText : Behaviour

@@ -57,7 +57,7 @@ public class TrapRoomLoading : MonoBehaviour {
 		for(var y = 0; y < 49; ++y) LastPath[y] = 0;
 		while(path > 6 && path < 42) {
 			direction = Random.Range(0,4);
-			while(direction == lastDirection) direction = Random.Range(0,4);
+			while(direction == lastDirection || (direction == 1 && path % 7 == 6) || (direction == 3 && path % 7 == 0)) direction = Random.Range(0,4);
 			if(direction == 0) path = path - 7;
 			if(direction == 1) path = path + 1;
 			if(direction == 2) path = path + 7;
