@@ -21,6 +21,7 @@ public class GridPathFind : MonoBehaviour{
 		GridScript = (GridPath) Controler.GetComponent(typeof(GridPath));
 		Waypoints.length = 0;
 		Targets.length = 0;
+		PathWay.length = 0;
 		PathWay.length = GridScript.Grid.length;
 		Vector3 CurrentTile = new Vector3(((float) Mathf.RoundToInt(transform.position.x / 0.8f) * 0.8f) ,(float)0,((float) Mathf.RoundToInt(transform.position.z / 0.8f) * 0.8f) );
 		for(int i=0;i <  GridScript.Grid.length;i++){

@@ -249,6 +249,7 @@ public class EffectTests : Scene
         Assert.Equal(new Vector3(-1, -1, -1), grid.Grid[2 * 6 + 1]);
         Assert.Equal(14, finder.PathWay[finder.TargetNode]);
         Assert.Equal(0, finder.PathWay[6]);
+        Assert.Equal(1, finder.PathWay[0]);
         Assert.All(Enumerable.Range(0, 5), j => Assert.Null(finder.PathWay[2 * 6 + j]));
         while (!finder.Done && Host.FrameCount < 40) Host.Frame();
         Assert.True(finder.Done);
