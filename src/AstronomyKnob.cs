@@ -65,7 +65,7 @@ public class AstronomyKnob : MonoBehaviour {
             int random = Random.Range(0, sound.Length);
             audio.clip = sound[random];
             audio.Play();
-            rotationSave = (int)Target.transform.localRotation.eulerAngles.y;
+            rotationSave = Mathf.RoundToInt(Target.transform.localRotation.eulerAngles.y);
 
             rotate = true;
         }}

@@ -222,7 +222,7 @@ public class DogKidRaycastSystem : MonoBehaviour
             }
             graphics.rotation = quaternion;
             float num3 = UnityEngine.Vector3.Distance(transform.position, (Vector3)waypoints[CurrentWayPoint]);
-            if (!(num3 >= 0.1f))
+            if (!(num3 >= 0.1f) && CurrentWayPoint < waypoints.length - 1)
             {
                 CurrentWayPoint++;
             }

@@ -44,6 +44,7 @@ public class GridPathFind : MonoBehaviour{
 					NumberGrid((int) Targets[i]);
 				
 			}
+			if(SizeOfTs == Targets.length) return;
 		}
 		if(stop == oneTime && Done != true){
 			if(Waypoints.length ==0){
@@ -111,7 +112,7 @@ public class GridPathFind : MonoBehaviour{
 				Debug.DrawLine((Vector3) GridScript.Grid[TCheck], Ray + new Vector3(0, 1, 0), Color.red);
 				Targets.Push(TCheck);
 				CurrentN++;
-				Vector3 distOfMax =  new Vector3(TargetPos.transform.position.x,(float)0,TargetPos.transform.position.z);
+				Vector3 distOfMax =  new Vector3(((float) Mathf.RoundToInt(TargetPos.transform.position.x / 0.8f) * 0.8f),(float)0,((float) Mathf.RoundToInt(TargetPos.transform.position.z / 0.8f) * 0.8f));
 				if(object.Equals(GridScript.Grid[TCheck], distOfMax)){
 					TargetNode = TCheck;
 					stop = true;

@@ -15,8 +15,8 @@ public class PillarPuzleMotherScript : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
-        if (Children[0].transform.rotation.eulerAngles.y == Children[1].transform.rotation.eulerAngles.y)
-            if (Children[1].transform.rotation.eulerAngles.y == Children[2].transform.rotation.eulerAngles.y  &&  Done == false) {
+        if (Mathf.Abs(Mathf.DeltaAngle(Children[0].transform.rotation.eulerAngles.y, Children[1].transform.rotation.eulerAngles.y)) < 1)
+            if (Mathf.Abs(Mathf.DeltaAngle(Children[1].transform.rotation.eulerAngles.y, Children[2].transform.rotation.eulerAngles.y)) < 1  &&  Done == false) {
             
             for(int i = 0; i < 4; i++ ){
             Gold item = null;

@@ -33,10 +33,15 @@ public class EffectTests : Scene
         Host.Press(KeyCode.RightControl);
         Host.Frame();
         Assert.Same(control.FootStep[2], audio.clip);
-        Host.Release(KeyCode.RightControl);
         Host.Release(KeyCode.W);
         Host.Frame(30);
         Assert.False(audio.isPlaying);
+        Host.Press(KeyCode.W);
+        Host.Frame();
+        Assert.Equal(0.4f, audio.volume);
+        Host.Release(KeyCode.RightControl);
+        Host.Release(KeyCode.W);
+        Host.Frame(30);
         Assert.True(f[0].active && !f[3].active);
         Quaternion look = cam.localRotation;
         var enemy = Box("Enemy", At(0, 2), new Vector3(0.1f, 0.1f, 0.1f), "Enemy");
@@ -241,7 +246,7 @@ public class EffectTests : Scene
         var finder = Host.Make("Finder").AddComponent<GridPathFind>();
         finder.transform.position = new Vector3(0.8f, 0, 0.1f);
         finder.TargetPos = Host.Make("Target").transform;
-        finder.TargetPos.position = new Vector3(5 * 0.8f, 0, 0);
+        finder.TargetPos.position = new Vector3(5 * 0.8f + 0.1f, 0, 0.1f);
         var frame = new Thread(() => Host.Frame()) { IsBackground = true };
         frame.Start();
         Assert.True(frame.Join(5000), "the finder's frame never ends");
@@ -254,7 +259,14 @@ public class EffectTests : Scene
         while (!finder.Done && Host.FrameCount < 40) Host.Frame();
         Assert.True(finder.Done);
         Assert.Equal(14, finder.Waypoints.length);
-        Assert.Equal(finder.TargetPos.position, finder.Waypoints[0]);
+        Assert.Equal(new Vector3(5 * 0.8f, 0, 0), finder.Waypoints[0]);
+        var lost = Host.Make("Finder").AddComponent<GridPathFind>();
+        lost.TargetPos = Host.Make("Target").transform;
+        lost.TargetPos.position = new Vector3(20, 0, 20);
+        frame = new Thread(() => Host.Frame(2)) { IsBackground = true };
+        frame.Start();
+        Assert.True(frame.Join(5000), "an unreachable target holds the frame");
+        Assert.False(lost.Done);
     }
 
     [Fact]
@@ -274,9 +286,8 @@ public class EffectTests : Scene
         anim.AddClip("Idle", 1);
         anim.AddClip("Walk", 1);
         speed.animationSpeed = 2;
-        Host.Frame();
+        Host.Frame(10);
         Assert.Equal(Mathf.Sin(Time.time), terrain.GetComponent<MeshFilter>().mesh.vertices[3].y, 5);
-        Host.Frame(9);
         Assert.Equal(0.05f * Time.time, shaft.renderer.material.mainTextureOffset.x, 4);
         Assert.Equal(0.5f * Time.time, orb.renderer.material.mainTextureOffset.x, 4);
         Assert.Equal(0.25f * Time.time, gem.renderer.material.GetTextureOffset("_BumpMap").x, 4);

@@ -37,6 +37,15 @@ public class MonsterTests : Scene
         Assert.Equal(0, save.killSound);
         Assert.True(Vector3.Distance(dog.transform.position, player.transform.position) < 0.4f);
         Assert.True(Time.time > 9);
+
+        Host.Reset();
+        Corridor();
+        Controller();
+        player = Player(At(0, 1.5f));
+        dog = Dog();
+        Host.Frame(280);
+        Assert.True(Vector3.Distance(dog.transform.position, player.transform.position) < 0.1f);
+        Assert.Empty(Host.Errors);
     }
 
     [Fact]
@@ -232,6 +241,11 @@ public class MonsterTests : Scene
         float d = Vector3.Distance(monte.transform.position, player.transform.position);
         Host.Frame(3);
         Assert.True(Vector3.Distance(monte.transform.position, player.transform.position) < d);
+        for (int i = 0; i < 100 && monte.ScareToPlay != 5; i++) Host.Frame();
+        Assert.False(monte.Mask.active);
+        monte.ScareToPlay = 30;
+        Host.Frame();
+        Assert.True(monte.Mask.active);
     }
 
     static SkeletonMonster Skeleton()
@@ -340,6 +354,10 @@ public class MonsterTests : Scene
         Assert.Equal(Quaternion.LookRotation(monster.transform.position - player.transform.position).eulerAngles.y, player.transform.eulerAngles.y, 2);
         Host.Frame(50);
         Assert.Equal(10000, monster.transform.position.y);
+        // Something that fills the player's place: no spot sees them, and it keeps trying.
+        Host.Make("Cloak", player.transform).AddComponent<CharacterController>().height = 3.01f;
+        Host.Frame(1900);
+        Assert.False(monster.Disengage);
     }
 
     [Fact]

@@ -49,6 +49,7 @@ public class PuzzleTests : Scene
         Assert.All(angles, a => Assert.Equal(0, a % 90));
         int Golds() => Host.FindAll<Gold>().Count;
         float target = angles[0];
+        mother.Children[0].rotation = Quaternion.Euler(270, target - 0.01f, 0);
         for (int i = 1; i < 3; i++)
             while (mother.Children[i].eulerAngles.y != target)
             {
@@ -87,6 +88,10 @@ public class PuzzleTests : Scene
         Assert.False(knobs[1].GetComponent<AstronomyKnob>().rotate);
         player.transform.position = At(0, -0.35f);
         float target = rings[0].transform.eulerAngles.y;
+        rings[1].transform.localRotation = Quaternion.Euler(0, rings[1].transform.eulerAngles.y - 0.01f, 0);
+        ClickAt(player, knobs[1].position);
+        Host.Frame(80);
+        Assert.Equal(0, rings[1].transform.eulerAngles.y % 36);
         for (int i = 1; i < 3; i++)
             while (rings[i].transform.eulerAngles.y != target)
             {

@@ -35,6 +35,7 @@ public class RoomTests : Scene
         Assert.InRange(Count("torch"), 25, 55);
         Assert.InRange(new[] { "Pillar", "PillarVines", "SkeletonSpike", "SkeletonSpike2", "AstronomyPuzzle", "PillarPuzle" }.Sum(Count), 80, 120);
         Assert.InRange(Count("pot1") + Count("pot3"), 45, 75);
+        Assert.Contains(children, c => c.child.name.StartsWith("Pillar") && c.child.position.x > c.room.transform.position.x);
         Assert.InRange(Count("Skeleton"), 40, 80);
         Assert.All(children.Where(c => c.child.name.StartsWith("Gold") || c.child.name.StartsWith("S")), c =>
         {
@@ -107,6 +108,7 @@ public class RoomTests : Scene
             for (int k = 0; k < joined.Count; k++)
                 joined.AddRange(open.Where(i => !joined.Contains(i) && (System.Math.Abs(i - joined[k]) == 7 || System.Math.Abs(i - joined[k]) == 1 && i / 7 == joined[k] / 7)));
             Assert.Equal(open.Count, joined.Count);
+            Assert.True(room.path <= 6 || room.path >= 42);
         }
     }
 

@@ -101,6 +101,7 @@ public class MonteKasuma : MonoBehaviour
 			ParticleTrail.active = false;
 			ScareToPlay = 5;
 			PlaySoundScare = false;
+			TimerScream = 0;
 			
 		}
 		

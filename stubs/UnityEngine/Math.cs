@@ -229,6 +229,12 @@ namespace UnityEngine
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
         internal static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+        // The shortest turn from current to target, in -180..180 degrees.
+        public static float DeltaAngle(float current, float target)
+        {
+            float d = (target - current) % 360;
+            return d > 180 ? d - 360 : d < -180 ? d + 360 : d;
+        }
 
         static readonly int[] perm = MakePermutation();
 

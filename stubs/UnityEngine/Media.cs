@@ -155,18 +155,20 @@ namespace UnityEngine
 
     public class Mesh : Object
     {
-        public Vector3[] vertices = new Vector3[0];
+        Vector3[] points = new Vector3[0];
+        // As in Unity, the mesh keeps its own copy of the vertices and hands out copies.
+        public Vector3[] vertices { get => (Vector3[])points.Clone(); set => points = (Vector3[])value.Clone(); }
         public Vector2[] uv = new Vector2[0];
         public int[] triangles = new int[0];
         public Vector3[] normals = new Vector3[0];
 
         public void RecalculateNormals()
         {
-            var n = new Vector3[vertices.Length];
+            var n = new Vector3[points.Length];
             for (int i = 0; i + 2 < triangles.Length; i += 3)
             {
                 int a = triangles[i], b = triangles[i + 1], c = triangles[i + 2];
-                Vector3 f = Vector3.Cross(vertices[b] - vertices[a], vertices[c] - vertices[a]);
+                Vector3 f = Vector3.Cross(points[b] - points[a], points[c] - points[a]);
                 n[a] += f; n[b] += f; n[c] += f;
             }
             for (int i = 0; i < n.Length; i++) n[i] = Vector3.Normalize(n[i]);

@@ -176,7 +176,7 @@ startObject = (GameObject)Instantiate(exit, pieces[StartPiece].transform.positio
            startObject.transform.position = temp33;
            }
              
-              StartPiece = Random.Range(levelSize*levelSize - levelSize, levelSize*levelSize);
+              StartPiece = Random.Range(0, levelSize*levelSize);
          }
         
 

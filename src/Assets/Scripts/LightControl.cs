@@ -65,14 +65,14 @@ float blue;
         if (MainTorch == true) {
           if (Input.GetKey(KeyCode.UpArrow) || Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.RightArrow) || Input.GetKey(KeyCode.DownArrow) || Input.GetKey (KeyCode.W) || Input.GetKey (KeyCode.A) || Input.GetKey (KeyCode.S) || Input.GetKey (KeyCode.D)) {
               
-              if (Input.GetKey (KeyCode.LeftShift) && !Input.GetKey (KeyCode.RightControl) && audio.clip != FootStep[1]) {
+              if (Input.GetKey (KeyCode.LeftShift) && !Input.GetKey (KeyCode.RightControl) && (audio.clip != FootStep[1] || audio.volume < 1)) {
               
               audio.volume = 1;
               audio.clip = FootStep[1];
               
               }
               
-              if (Input.GetKey (KeyCode.RightControl) && audio.clip != FootStep[2]) {
+              if (Input.GetKey (KeyCode.RightControl) && (audio.clip != FootStep[2] || audio.volume < 0.4f)) {
               
               audio.volume = 0.4f;
               audio.clip = FootStep[2];

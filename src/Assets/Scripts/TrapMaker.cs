@@ -62,9 +62,9 @@ public class TrapRoomLoading : MonoBehaviour {
 			if(direction == 1) path = path + 1;
 			if(direction == 2) path = path + 7;
 			if(direction == 3) path = path - 1;
-			for(var y = 0; y < 49; ++y) if(path == LastPath[y]) path = LastPath[i - 1];
+			for(var y = 0; y < 49; ++y) if(path == LastPath[y]) path = LastPath[(i - 1) % 49];
 			lastDirection = direction;
-			LastPath[i] = path;
+			LastPath[i % 49] = path;
 			i = i + 1;
 			UnityEngine.Object.Destroy((((UnityEngine.Object)(Objects[path]))));
 		}

@@ -52,6 +52,7 @@ public class WallTorch : MonoBehaviour {
 		random = Random.Range(0.0f, 65535.0f);
 		lastPos = transform.position;
 		divider = 1;
+		timerSpeedUp = 1;
 	}
 	
 	public virtual void Update() {

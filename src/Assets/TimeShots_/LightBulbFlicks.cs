@@ -69,11 +69,11 @@ posZ = transform.localPosition.z;
 public virtual void Update () {
 if (MainTorch==true){
 if (Input.GetKey(KeyCode.UpArrow)||Input.GetKey(KeyCode.LeftArrow)||Input.GetKey(KeyCode.RightArrow)||Input.GetKey(KeyCode.DownArrow)||(Input.GetKey(KeyCode.W)||Input.GetKey(KeyCode.A)||Input.GetKey(KeyCode.S)||Input.GetKey(KeyCode.D))){
-	   if ((Input.GetKey(KeyCode.LeftShift))&&!(Input.GetKey(KeyCode.Space))&&audio.clip!=(FootStep[1])){
+	   if ((Input.GetKey(KeyCode.LeftShift))&&!(Input.GetKey(KeyCode.Space))&&(audio.clip!=(FootStep[1])||audio.volume<1)){
 		audio.volume=1;
 		audio.clip=(FootStep[1]);
 		}
-       else if ((Input.GetKey(KeyCode.Space))&&audio.clip!=(FootStep[2])){
+       else if ((Input.GetKey(KeyCode.Space))&&(audio.clip!=(FootStep[2])||audio.volume<0.4f)){
 	    audio.volume=0.4f;
 		audio.clip=FootStep[2];
 		}

@@ -86,8 +86,8 @@ GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height),Texts[0]);
 
 public virtual void Start () {
 Screen.showCursor = false;
-Sensitivity = 1;
-SensitivityY = 1;
+Sensitivity = PlayerPrefs.GetFloat("MouseSen", 1);
+SensitivityY = PlayerPrefs.GetFloat("MouseYSen", 1);
 for (int i=0; i<Objects.Length; i++)
 	Objects[i].SetActive(false);
 }

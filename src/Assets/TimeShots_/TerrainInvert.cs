@@ -20,7 +20,7 @@ Vector3[] vertices = mesh.vertices;
 Vector3[] normals = mesh.normals;
 for (int i=0; i<vertices.Length; i++)
 {
-vertices[i] += normals[i]*Mathf.Sin (Time.time);
+vertices[i] = newVertices[i] + normals[i]*Mathf.Sin (Time.time);
 }
 mesh.vertices = vertices;
 }

@@ -277,14 +277,14 @@ public class LoadTraps : MonoBehaviour
 			}
 			gameObject6.transform.parent = transform;
 			int num13 = default(int);
-			for (num13 = UnityEngine.Random.Range(-1, 1); num13 == 0; num13 = UnityEngine.Random.Range(-1, 1))
+			for (num13 = UnityEngine.Random.Range(-1, 2); num13 == 0; num13 = UnityEngine.Random.Range(-1, 2))
 			{
 			}
 			float x8 = gameObject6.transform.position.x + (float)num13 * 0.4f;
 			Vector3 position17 = gameObject6.transform.position;
 			position17.x = x8;
 			gameObject6.transform.position = position17;
-			for (num13 = UnityEngine.Random.Range(-1, 1); num13 == 0; num13 = UnityEngine.Random.Range(-1, 1))
+			for (num13 = UnityEngine.Random.Range(-1, 2); num13 == 0; num13 = UnityEngine.Random.Range(-1, 2))
 			{
 			}
 			float z8 = gameObject6.transform.position.z + (float)num13 * 0.4f;

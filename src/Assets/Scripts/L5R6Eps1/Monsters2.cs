@@ -65,7 +65,7 @@ public class Monsters2 : MonoBehaviour
 		transform.Translate(Vector3.up * UnityEngine.Random.Range(-0.2f, 0.2f));
 		if (!CanSeePlayer())
 		{
-			Teleport();
+			timer = 0;
 		}
 	}
 

@@ -29,7 +29,7 @@ var levelPos = player.transform.position;
 	levelPos.y=0;
 if (!CanSeePlayer(new Vector3(0,0,0)))
 {
-	float newdistance = Vector3.Distance(player.transform.position, (Vector3)waypoints[waypoints.length-1]);
+	float newdistance = Vector3.Distance(levelPos, (Vector3)waypoints[waypoints.length-1]);
 	if (newdistance > 0.1f || waypoints.length==0)
 		waypoints.Push(levelPos);
 } else {
