@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -247,9 +246,7 @@ public class EffectTests : Scene
         finder.transform.position = new Vector3(0.8f, 0, 0.1f);
         finder.TargetPos = Host.Make("Target").transform;
         finder.TargetPos.position = new Vector3(5 * 0.8f + 0.1f, 0, 0.1f);
-        var frame = new Thread(() => Host.Frame()) { IsBackground = true };
-        frame.Start();
-        Assert.True(frame.Join(5000), "the finder's frame never ends");
+        Assert.True(FramesEnd(), "the finder's frame never ends");
         Assert.Equal(36, grid.Grid.length);
         Assert.Equal(new Vector3(-1, -1, -1), grid.Grid[2 * 6 + 1]);
         Assert.Equal(14, finder.PathWay[finder.TargetNode]);
@@ -263,9 +260,7 @@ public class EffectTests : Scene
         var lost = Host.Make("Finder").AddComponent<GridPathFind>();
         lost.TargetPos = Host.Make("Target").transform;
         lost.TargetPos.position = new Vector3(20, 0, 20);
-        frame = new Thread(() => Host.Frame(2)) { IsBackground = true };
-        frame.Start();
-        Assert.True(frame.Join(5000), "an unreachable target holds the frame");
+        Assert.True(FramesEnd(2), "an unreachable target holds the frame");
         Assert.False(lost.Done);
     }
 

@@ -44,9 +44,7 @@ public class LevelTests : Scene
         maker = (LevelMaker2)Object.Instantiate(Scene1.Controller.lvlMaker, Vector3.zero, Quaternion.identity);
         Host.Frame();
         foreach (var p in maker.pieces) p.isPath = p == maker.pieces[0];
-        var frame = new System.Threading.Thread(() => Host.Frame()) { IsBackground = true };
-        frame.Start();
-        Assert.True(frame.Join(5000), "a last row of walls holds the start's pick");
+        Assert.True(FramesEnd(), "a last row of walls holds the start's pick");
         Assert.True(maker.pieces[0].isStartPiece);
     }
 

@@ -16,6 +16,14 @@ public abstract class Scene
     protected static AudioClip Clip(string name, float seconds = 1) => Scene1.Silence(name, seconds);
     protected static Texture2D Tex() => Scene1.Blank();
 
+    // Runs frames on a thread of their own: false if they still run after 5 s, where a loop would hang the test.
+    protected static bool FramesEnd(int count = 1)
+    {
+        var frames = new System.Threading.Thread(() => Host.Frame(count)) { IsBackground = true };
+        frames.Start();
+        return frames.Join(5000);
+    }
+
     // A box: solid, or a trigger zone.
     protected static GameObject Box(string name, Vector3 position, Vector3 size, string tag = "Untagged", bool trigger = false, Transform parent = null)
     {
