@@ -14,14 +14,12 @@ public class AlcoveTreasure : MonoBehaviour
 
     public virtual void Start()
     {
-        int num = default(int);
-        num = UnityEngine.Random.Range(0, 100);
-        if (num < 80)
+        int roll = UnityEngine.Random.Range(0, 100);
+        if (roll < 80)
         {
             int index = UnityEngine.Random.Range(0, Items.Length);
-            GameObject original = null;
-            original = (GameObject)UnityEngine.Object.Instantiate(Items[index], transform.position, transform.rotation);
-            original.transform.parent = transform;
+            GameObject item = (GameObject)UnityEngine.Object.Instantiate(Items[index], transform.position, transform.rotation);
+            item.transform.parent = transform;
         }
     }
 

@@ -14,34 +14,25 @@ public class AstronomyKnob : MonoBehaviour {
 
     // Use this for initialization
     void Start() {
-        float rotateG = 0;
-        SetTargetAngle(0, rotateG);
-        rotateG = 0;
-        SetTargetAngle(2, rotateG);
-        rotateG = 0;
-        SetTargetAngle(1, rotateG);
-        rotateG = Target.transform.localRotation.eulerAngles.y + Random.Range(0,10)*36;
-        SetTargetAngle(1, rotateG);
+        SetTargetAngle(0, 0);
+        SetTargetAngle(2, 0);
+        SetTargetAngle(1, 0);
+        SetTargetAngle(1, Target.transform.localRotation.eulerAngles.y + Random.Range(0,10)*36);
    
 
     }
 
     // Update is called once per frame
     void Update() {
-        float rotateG = 0;
-        SetTargetAngle(0, rotateG);
-        rotateG = 0;
-        SetTargetAngle(2, rotateG);
-        bool on = true;
+        SetTargetAngle(0, 0);
+        SetTargetAngle(2, 0);
 
-        if (rotate == on) {
+        if (rotate == true) {
             Target.transform.Rotate(0, Time.deltaTime * 24, 0);
             time += Time.deltaTime * 24;
             if (time >= 36) {
-                rotateG = rotationSave + 36;
-                SetTargetAngle(1, rotateG);
-                rotateG = Mathf.Round(Target.transform.localRotation.eulerAngles.y);
-                SetTargetAngle(1, rotateG);
+                SetTargetAngle(1, rotationSave + 36);
+                SetTargetAngle(1, Mathf.Round(Target.transform.localRotation.eulerAngles.y));
                 rotate = false;
                 time = 0;
             }

@@ -32,7 +32,7 @@ public class DogKid : MonoBehaviour
         if (timerColision > 15)
         {
             direction = UnityEngine.Random.Range(-1, 2);
-            while ((float)direction == 0f)
+            while (direction == 0f)
             {
                 direction = UnityEngine.Random.Range(-1, 2);
             }

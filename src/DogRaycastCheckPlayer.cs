@@ -23,15 +23,13 @@ public class DogRaycastCheckPlayer : MonoBehaviour
     {
         transform.LookAt(player.transform);
         Vector3 direction = transform.TransformDirection(UnityEngine.Vector3.forward);
-        Vector3 direction2 = transform.TransformDirection(UnityEngine.Vector3.left);
-        Vector3 direction3 = transform.TransformDirection(UnityEngine.Vector3.right);
         DogKidRaycastSystem dogKidRaycastSystem = (DogKidRaycastSystem)parent.GetComponent(typeof(DogKidRaycastSystem));
-        Vector3 vector = player.transform.position;
+        Vector3 playerPosition = player.transform.position;
         if (CanSeePlayer(Vector3.zero) == true && !(CheckSide(direction, UnityEngine.Vector3.left / 5) <= hitDistance) && !(CheckSide(direction, UnityEngine.Vector3.right / 5) <= hitDistance))
         {
             dogKidRaycastSystem.followPlayer = UnityEngine.Time.time + 8;
             dogKidRaycastSystem.waypoints.length = (0);
-            dogKidRaycastSystem.waypoints.Push(vector);
+            dogKidRaycastSystem.waypoints.Push(playerPosition);
             dogKidRaycastSystem.CurrentWayPoint = 0;
         }
         else if (CanSeePlayer(Vector3.zero) == true)

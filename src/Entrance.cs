@@ -14,7 +14,7 @@ public class Entrance : MonoBehaviour{
 	public Entrance() {}
 	public virtual void Start (){
 		checkDist = 1;
-		Controler = (ValdetecSavingLoadingSystem)UnityEngine.Object.FindObjectOfType( typeof(ValdetecSavingLoadingSystem) ) as ValdetecSavingLoadingSystem;
+		Controler = (ValdetecSavingLoadingSystem)UnityEngine.Object.FindObjectOfType( typeof(ValdetecSavingLoadingSystem) );
 		if(StartGameImi == true){
 			Controler.save = true;
 		}
@@ -70,17 +70,17 @@ public class Entrance : MonoBehaviour{
 			checkDist++;
 		}
 		if(Clicked == true){
-			GameObject Player2 = null;
+			GameObject player = null;
 			if(TimerToStart == 0){
 				other.Play("Take 001");
 			}
 			TimerToStart += Time.deltaTime *1;
 			if(TimerToStart > 3){
-				Player2 = GameObject.FindWithTag("Player");
-				((RunFunction) Player2.GetComponent(typeof(RunFunction))).Blinked = true;
+				player = GameObject.FindWithTag("Player");
+				((RunFunction) player.GetComponent(typeof(RunFunction))).Blinked = true;
 			}
 			if(TimerToStart > 4.5f){
-				float distPlayer = Vector3.Distance(transform.position, Player2.transform.position);
+				float distPlayer = Vector3.Distance(transform.position, player.transform.position);
 				if(!(distPlayer >= 0.8f)){
 					if(Exit == true){
 						other.Rewind("Take 001");
@@ -92,10 +92,10 @@ public class Entrance : MonoBehaviour{
 					}
 				}
 				else{
-					((RunFunction) Player2.GetComponent(typeof(RunFunction))).Blinked = false;
+					((RunFunction) player.GetComponent(typeof(RunFunction))).Blinked = false;
 					other.Rewind("Take 001");
 					other.animation.Sample();
-					other.animation["Take 001"].time = (float)0;
+					other.animation["Take 001"].time = 0;
 					other.Stop("Take 001");
 				}
 				Clicked = false;
@@ -105,8 +105,8 @@ public class Entrance : MonoBehaviour{
 	}
 	
 	public virtual void OnMouseDown (){
-		GameObject Player2 = GameObject.FindWithTag("Player");
-		float distPlayer = Vector3.Distance(transform.position, Player2.transform.position);
+		GameObject player = GameObject.FindWithTag("Player");
+		float distPlayer = Vector3.Distance(transform.position, player.transform.position);
 		if(!(distPlayer >= 0.6f)){
 			Clicked = true;
 			if(!audio.isPlaying){
@@ -115,13 +115,13 @@ public class Entrance : MonoBehaviour{
 		}
 	}
 	
-	public virtual bool CheckForWall (Vector3 direction , Vector3 Target  ){
-		RaycastHit hitFloor = new RaycastHit();
-		if (Physics.Raycast(transform.position + direction, Target, out hitFloor))
+	public virtual bool CheckForWall (Vector3 offset , Vector3 direction  ){
+		RaycastHit hit = new RaycastHit();
+		if (Physics.Raycast(transform.position + offset, direction, out hit))
 		{
-			Debug.DrawLine((transform.position +direction), hitFloor.point, Color.yellow);
-			if(hitFloor.transform.tag=="wall" && hitFloor.distance <(0.79f *checkDist)){
-				UnityEngine.Object.Destroy(hitFloor.transform.gameObject);
+			Debug.DrawLine((transform.position +offset), hit.point, Color.yellow);
+			if(hit.transform.tag=="wall" && hit.distance <(0.79f *checkDist)){
+				UnityEngine.Object.Destroy(hit.transform.gameObject);
 				return true;
 			}
 			else{

@@ -8,7 +8,7 @@ public class GridPath : MonoBehaviour{
 		Grid.length = 0;
 		for(int i=0;i <  sizeOfGrid ;i++){
 			for(int j=0;j <  sizeOfGrid ;j++){
-				CheckAround(new Vector3(i*0.8f,(float)0,j*0.8f));
+				CheckAround(new Vector3(i*0.8f,0,j*0.8f));
 			}	
 		}
 	}

@@ -23,7 +23,7 @@ public class GridPathFind : MonoBehaviour{
 		Targets.length = 0;
 		PathWay.length = 0;
 		PathWay.length = GridScript.Grid.length;
-		Vector3 CurrentTile = new Vector3(((float) Mathf.RoundToInt(transform.position.x / 0.8f) * 0.8f) ,(float)0,((float) Mathf.RoundToInt(transform.position.z / 0.8f) * 0.8f) );
+		Vector3 CurrentTile = new Vector3(Mathf.RoundToInt(transform.position.x / 0.8f) * 0.8f ,0,Mathf.RoundToInt(transform.position.z / 0.8f) * 0.8f );
 		for(int i=0;i <  GridScript.Grid.length;i++){
 			if(object.Equals(CurrentTile, GridScript.Grid[i])){
 				StartPos = i;
@@ -35,35 +35,34 @@ public class GridPathFind : MonoBehaviour{
 	}
 	
 	public virtual void Update (){
-		bool oneTime = true;	
 		while(stop == false){
 			CurrentPoint++;
 			int SizeOfTs = Targets.length;
 			for(int i=0;i <  SizeOfTs;i++){
-				if(stop == oneTime) return;
+				if(stop == true) return;
 					NumberGrid((int) Targets[i]);
 				
 			}
 			if(SizeOfTs == Targets.length) return;
 		}
-		if(stop == oneTime && Done != true){
+		if(stop == true && Done != true){
 			if(Waypoints.length ==0){
 				Waypoints.Push(GridScript.Grid[TargetNode]);
 				CurrentPoint--;
 			}
-			int ckeckClosest = 100;
-			int ints = default(int) ;
+			int closestDistance = 100;
+			int closest = default(int) ;
 			for(int i=0;i <  Targets.length;i++){
-				float distances = Vector3.Distance((Vector3)GridScript.Grid[TargetNode], (Vector3)GridScript.Grid[(int) Targets[i]]);
-				if(distances !=0 && !(distances  >=  ckeckClosest ) && object.Equals(PathWay[(int) Targets[i]], CurrentPoint) ){
-					ckeckClosest = (int) distances;
-					ints = (int) Targets[i];
+				float distance = Vector3.Distance((Vector3)GridScript.Grid[TargetNode], (Vector3)GridScript.Grid[(int) Targets[i]]);
+				if(distance !=0 && !(distance  >=  closestDistance ) && object.Equals(PathWay[(int) Targets[i]], CurrentPoint) ){
+					closestDistance = (int) distance;
+					closest = (int) Targets[i];
 				}
 			}
-			TargetNode = ints;
+			TargetNode = closest;
 			Waypoints.Push(GridScript.Grid[TargetNode]);
-			Vector3 Ray = (Vector3)GridScript.Grid[TargetNode];
-			Debug.DrawLine((Vector3)GridScript.Grid[TargetNode], Ray + new Vector3(0, 1, 0), Color.red);
+			Vector3 cell = (Vector3)GridScript.Grid[TargetNode];
+			Debug.DrawLine(cell, cell + new Vector3(0, 1, 0), Color.red);
 			CurrentPoint--;
 			if(CurrentPoint <=0){
 				Done = true;
@@ -72,11 +71,9 @@ public class GridPathFind : MonoBehaviour{
 	}
 	
 	public virtual void NumberGrid ( int target  ){
-		bool oneTime = true;
-		int checkthisOut = default(int) ;
-		checkthisOut = (int) (target-GridScript.sizeOfGrid);
-		CheckTile(checkthisOut);
-		checkthisOut = target + 1;
+		int neighbour = (int) (target-GridScript.sizeOfGrid);
+		CheckTile(neighbour);
+		neighbour = target + 1;
 		bool obstacleSideCheck1 = default(bool) ;
 		for(int i=0;i <  GridScript.sizeOfGrid;i++){
 			if(target == (i * GridScript.sizeOfGrid)-1){
@@ -85,10 +82,10 @@ public class GridPathFind : MonoBehaviour{
 			}
 			obstacleSideCheck1 = true;
 		}
-		if(obstacleSideCheck1 == oneTime){
-			CheckTile(checkthisOut);
+		if(obstacleSideCheck1 == true){
+			CheckTile(neighbour);
 		}
-		checkthisOut = target - 1;
+		neighbour = target - 1;
 		bool obstacleSideCheck2 =  default(bool) ;
 		for(int i=0;i <  GridScript.sizeOfGrid;i++){
 			if(target == i*GridScript.sizeOfGrid  ){
@@ -97,23 +94,23 @@ public class GridPathFind : MonoBehaviour{
 			}
 			obstacleSideCheck2 = true;
 		}
-		if(obstacleSideCheck2 == oneTime){
-			CheckTile(checkthisOut);
+		if(obstacleSideCheck2 == true){
+			CheckTile(neighbour);
 		}
-		checkthisOut = (int) (target+GridScript.sizeOfGrid);
-		CheckTile(checkthisOut);
+		neighbour = (int) (target+GridScript.sizeOfGrid);
+		CheckTile(neighbour);
 	}
 	
 	public virtual void CheckTile ( int TCheck   ){
 		if (stop != true && TCheck >=0 && TCheck <= GridScript.Grid.length-1){
 			if(PathWay[TCheck] == null && !object.Equals(GridScript.Grid[TCheck], new Vector3 (-1,-1,-1)) ){
 				PathWay[TCheck] = CurrentPoint;
-				Vector3 Ray = (Vector3)GridScript.Grid[TCheck];
-				Debug.DrawLine((Vector3) GridScript.Grid[TCheck], Ray + new Vector3(0, 1, 0), Color.red);
+				Vector3 cell = (Vector3)GridScript.Grid[TCheck];
+				Debug.DrawLine(cell, cell + new Vector3(0, 1, 0), Color.red);
 				Targets.Push(TCheck);
 				CurrentN++;
-				Vector3 distOfMax =  new Vector3(((float) Mathf.RoundToInt(TargetPos.transform.position.x / 0.8f) * 0.8f),(float)0,((float) Mathf.RoundToInt(TargetPos.transform.position.z / 0.8f) * 0.8f));
-				if(object.Equals(GridScript.Grid[TCheck], distOfMax)){
+				Vector3 targetCell =  new Vector3(Mathf.RoundToInt(TargetPos.transform.position.x / 0.8f) * 0.8f,0,Mathf.RoundToInt(TargetPos.transform.position.z / 0.8f) * 0.8f);
+				if(object.Equals(GridScript.Grid[TCheck], targetCell)){
 					TargetNode = TCheck;
 					stop = true;
 				}

@@ -6,18 +6,14 @@ public class PilarPuzle : MonoBehaviour {
     public float time;
     // Use this for initialization
     void Start() {
-        float rotateG;
-        rotateG = transform.rotation.eulerAngles.y + Random.Range(0,4)*90;
-        SetAngleY(rotateG);
+        SetAngleY(transform.rotation.eulerAngles.y + Random.Range(0,4)*90);
         }
 	
 
 	
 	// Update is called once per frame
 	void Update () {
-	bool on = true;
-	
-	if( rotate == on){
+	if( rotate == true){
 	transform.Rotate(0, 0, Time.deltaTime*90);
 	time += Time.deltaTime*90;
 	if(time >= 90){

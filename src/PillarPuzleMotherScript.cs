@@ -19,8 +19,7 @@ public class PillarPuzleMotherScript : MonoBehaviour {
             if (Mathf.Abs(Mathf.DeltaAngle(Children[1].transform.rotation.eulerAngles.y, Children[2].transform.rotation.eulerAngles.y)) < 1  &&  Done == false) {
             
             for(int i = 0; i < 4; i++ ){
-            Gold item = null;
-		      item = (Gold)Instantiate(Treasure, transform.position, Quaternion.Euler(0,0,0));
+            Gold item = (Gold)Instantiate(Treasure, transform.position, Quaternion.Euler(0,0,0));
             Vector3 position;
 
                 if(i == 0){

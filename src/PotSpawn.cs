@@ -5,11 +5,10 @@ public class PotSpawn : MonoBehaviour {
     public int randomChance;
     // Use this for initialization
     void Start() {
-                    int random = Random.Range(0,100);
-        if (random < randomChance){
-            int random2 = Random.Range(0,Prefabs.Length);
-            GameObject item = null;
-                  item = (GameObject)Instantiate(Prefabs[random2], transform.position, transform.rotation);
+                    int roll = Random.Range(0,100);
+        if (roll < randomChance){
+            int index = Random.Range(0,Prefabs.Length);
+            GameObject item = (GameObject)Instantiate(Prefabs[index], transform.position, transform.rotation);
                   item.transform.parent = transform;
         
         }

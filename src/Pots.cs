@@ -8,14 +8,14 @@ public class Pots : MonoBehaviour{
 	}
 	
 	public virtual void Update (){
-		RaycastHit hitFloor = new RaycastHit();
+		RaycastHit hit = new RaycastHit();
 		Vector3 direction = transform.TransformDirection(Vector3.back);
-		if (Physics.Raycast(transform.position + new Vector3(0,0.1f,0), direction, out hitFloor)){
-			Debug.DrawLine((transform.position + new Vector3(0,0.1f,0)), hitFloor.point, Color.blue); 
-			if(hitFloor.transform.tag=="wall" && hitFloor.distance <1){
-				transform.position = hitFloor.transform.position - direction *0.15f;
+		if (Physics.Raycast(transform.position + new Vector3(0,0.1f,0), direction, out hit)){
+			Debug.DrawLine((transform.position + new Vector3(0,0.1f,0)), hit.point, Color.blue); 
+			if(hit.transform.tag=="wall" && hit.distance <1){
+				transform.position = hit.transform.position - direction *0.15f;
 				Vector3 position = transform.position;
-				position.y = (float)0;
+				position.y = 0;
 				transform.position = position;
 			}
 			else{
@@ -25,8 +25,8 @@ public class Pots : MonoBehaviour{
 		collider.isTrigger = !collider.isTrigger;
 		if(Timer  +  1.5f  <  Time.time ){
 			collider.isTrigger = true;
-			UnityEngine.Object.Destroy((Rigidbody)GetComponent(typeof(Rigidbody)) );
-			UnityEngine.Object.Destroy((Pots)GetComponent(typeof(Pots)) );
+			UnityEngine.Object.Destroy(GetComponent(typeof(Rigidbody)));
+			UnityEngine.Object.Destroy(GetComponent(typeof(Pots)));
 		}
 	}
 	

@@ -52,8 +52,7 @@ void Start () {
         Grayscale = (GrayscaleEffect)GetComponentInChildren(typeof(GrayscaleEffect));
         ColorCorrect = (ColorCorrectionCurves)GetComponentInChildren(typeof(ColorCorrectionCurves));
         tr = transform;
-        CharacterController cc = (CharacterController)GetComponent(typeof(CharacterController));
-        dist = cc.height / 2;
+        dist = chController.height / 2;
         }
 	
 
@@ -62,12 +61,11 @@ void Start () {
 	// Update is called once per frame
 	void Update () {  
         
-        bool on = true;
         float setStandingHeight = 3.01f;
         chMotor.movement.maxForwardSpeed = 0.4f;
         chMotor.movement.maxBackwardsSpeed = 0.4f;
         audio.volume = TiredTimer/4;
-        if(Blinked == on){
+        if(Blinked == true){
             if(BlinkTimer == 0)
             {
                 ScreenOver.enabled = true;

@@ -22,7 +22,6 @@ public class SkeletonMonster : MonoBehaviour {
     public GameObject player;	
     	// Update is called once per frame
 	void Update () {
-	bool on = true;
 	if(setup == false){
                 animation["Skeleton_Birth"].time = 0.1f;
           SetupTimer = Time.time - 1;
@@ -35,7 +34,7 @@ public class SkeletonMonster : MonoBehaviour {
 }
 	
 	
-	if(Wakeup == on && Die == false){
+	if(Wakeup == true && Die == false){
 	    
 	    if(animation.isPlaying == false){
 	    Script.enabled = true;
@@ -54,7 +53,7 @@ public class SkeletonMonster : MonoBehaviour {
                 save.killSound = 2;
             }
 	}
-	if(AliveTimer < SetupTimer && Wakeup == on && Die == false){
+	if(AliveTimer < SetupTimer && Wakeup == true && Die == false){
 	Script.enabled = false;
 	 Destroy(gameObject.GetComponent(typeof(Rigidbody)));
 DeathSkele.active = true;

@@ -14,8 +14,7 @@ public class Staff : MonoBehaviour {
     // Update is called once per frame
     void Update() {
     
-    bool on = true;
-    if( start == on)
+    if( start == true)
         { 
         GameObject player = GameObject.FindWithTag("Player");
        	    

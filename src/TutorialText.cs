@@ -22,8 +22,7 @@ public class TutorialText : MonoBehaviour {
 	void Update () {
 	
 
-      bool on = true;
-       if(ShowText == on){
+       if(ShowText == true){
             Timer += Time.deltaTime;
             
       opc = Mathf.Sin(Timer *1.7f);

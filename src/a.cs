@@ -14,8 +14,8 @@ public class a : MonoBehaviour
 
     public virtual void Start()
     {
-        int num = UnityEngine.Random.Range(0, 100);
-        if (deleteChance > num)
+        int roll = UnityEngine.Random.Range(0, 100);
+        if (deleteChance > roll)
         {
             UnityEngine.Object.Destroy(gameObject);
         }

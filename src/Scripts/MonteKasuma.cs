@@ -57,9 +57,6 @@ public class MonteKasuma : MonoBehaviour
 	}
 	public virtual void ScarePlayer () 
 	{
-		
-		bool n = true;
-		
 		if(TimerScream == 0)
 		{
 			Teleport();
@@ -73,7 +70,7 @@ public class MonteKasuma : MonoBehaviour
 
 		TimerScream += Time.deltaTime * 1;
 		
-		if(!(Camera.main.WorldToViewportPoint(this.transform.position).x <= 0.1f) && !(Camera.main.WorldToViewportPoint(this.transform.position).x >= 0.9f) && !(Camera.main.WorldToViewportPoint(this.transform.position).y <= 0.1f) && !(Camera.main.WorldToViewportPoint(this.transform.position).y >= 0.9f) && !(Camera.main.WorldToViewportPoint(this.transform.position).z <= 0) && CanSeePlayer(new Vector3(0,0,0)) == n)
+		if(!(Camera.main.WorldToViewportPoint(this.transform.position).x <= 0.1f) && !(Camera.main.WorldToViewportPoint(this.transform.position).x >= 0.9f) && !(Camera.main.WorldToViewportPoint(this.transform.position).y <= 0.1f) && !(Camera.main.WorldToViewportPoint(this.transform.position).y >= 0.9f) && !(Camera.main.WorldToViewportPoint(this.transform.position).z <= 0) && CanSeePlayer(new Vector3(0,0,0)) == true)
 		{
 			int SoundRandomScare = UnityEngine.Random.Range(0,Scream.Length);	
 			
@@ -115,12 +112,10 @@ public class MonteKasuma : MonoBehaviour
 	}
      public virtual void FixedUpdate () 
 	{
-		
-		bool a = true;
 	if (Controler.lvl != 0)
 	{
 			
-		if(!(TimerScare + 2 >= Time.time) && positioned == a )
+		if(!(TimerScare + 2 >= Time.time) && positioned == true )
 		{
 			float NewY = player.transform.position.y - 0.1f;
 			Vector3 NewPositionMonti = this.transform.position;
@@ -139,7 +134,7 @@ public class MonteKasuma : MonoBehaviour
 			rigidbody.velocity = rigidbody.velocity * 0.95f;
 		}
 		
-		if(PlaySoundScare == a)
+		if(PlaySoundScare == true)
 		{
 			float NewY = player.transform.position.y - 0.1f;
 			Vector3 NewPositionMonti = this.transform.position;
@@ -294,8 +289,6 @@ public class MonteKasuma : MonoBehaviour
 		this.transform.rotation = player.transform.rotation;
 		this.transform.Translate((Vector3.back)*UnityEngine.Random.Range(-3f,3f));
 		this.transform.Translate((Vector3.right)*UnityEngine.Random.Range(-3f,3f));
-		
-		float dis = Vector3.Distance(new Vector3(player.transform.position.x,player.transform.position.y - 0.1f,player.transform.position.z),this.transform.position);
 		while(!CanSeePlayer(new Vector3(0,0,0)) && Nteleports < 10)
 		{
 			Teleport();

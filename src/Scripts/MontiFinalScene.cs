@@ -66,11 +66,10 @@ public class MontiFinalScene : MonoBehaviour
 			
 			if(!(Timer <= 3))
 			{
-				GameObject magicObject; //create a variable to hold the object
-				magicObject = (GameObject)GameObject.Instantiate(Montekasuma, transform.position, transform.rotation); // Instantiate the object at the correct position and with the correct rotation
-				Vector3 magicPosition = magicObject.transform.position;
-				magicPosition.y = -2;
-				magicObject.transform.position = magicPosition;
+				GameObject monte = (GameObject)GameObject.Instantiate(Montekasuma, transform.position, transform.rotation); // Instantiate the object at the correct position and with the correct rotation
+				Vector3 montePosition = monte.transform.position;
+				montePosition.y = -2;
+				monte.transform.position = montePosition;
 				Torch.active = false;
 				NewTorch.active = true;
 				Vector3 torchPosition = NewTorch.transform.localPosition;

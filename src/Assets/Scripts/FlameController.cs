@@ -37,6 +37,6 @@ public class FlameController : MonoBehaviour {
                 
                 }
                 
-		renderer.material.mainTextureOffset = new Vector2(offsetX * (float)n, offsetY * (float)y);
+		renderer.material.mainTextureOffset = new Vector2(offsetX * n, offsetY * y);
 	}
 }

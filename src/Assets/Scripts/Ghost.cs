@@ -33,7 +33,7 @@ public class Ghost : MonoBehaviour
 			transform.LookAt(player.transform);
 			Vector3 vector = (transform.rotation.eulerAngles + new Vector3(-90f, 0f, 0f));
 			Quaternion rotation = transform.rotation;
-			Vector3 eulerAngles = rotation.eulerAngles = vector;
+			rotation.eulerAngles = vector;
 			transform.rotation = rotation;
 		}
 	}
@@ -46,9 +46,8 @@ public class Ghost : MonoBehaviour
 	public virtual void Teleport()
 	{
 		transform.localPosition = player.transform.localPosition;
-		float num = 0.4f;
 		Vector3 localPosition = transform.localPosition;
-		localPosition.y = num;
+		localPosition.y = 0.4f;
 		transform.localPosition = localPosition;
 		transform.localRotation = player.transform.localRotation;
 		transform.Translate(Vector3.forward * UnityEngine.Random.Range(0.7f, 1f));
@@ -68,8 +67,8 @@ public class Ghost : MonoBehaviour
 
 	public virtual bool IsPlayerLooking()
 	{
-		float num = Quaternion.Angle(Camera.main.transform.rotation, transform.rotation);
-		return num > 150f;
+		float angle = Quaternion.Angle(Camera.main.transform.rotation, transform.rotation);
+		return angle > 150f;
 	}
 
 	public virtual bool CanSeePlayer()

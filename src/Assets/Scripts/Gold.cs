@@ -17,20 +17,20 @@ public class Gold : MonoBehaviour {
 	}
     void OnMouseDown()
     {
-        GameObject RunFunction2 = GameObject.FindWithTag("Player");
-        float distanceMonster = Vector3.Distance(transform.position, RunFunction2.transform.position);
-        if(distanceMonster < .5f){
+        GameObject player = GameObject.FindWithTag("Player");
+        float distance = Vector3.Distance(transform.position, player.transform.position);
+        if(distance < .5f){
         
         
-        int x = Random.Range(0,100);
+        int roll = Random.Range(0,100);
         
         
-        if (x < 0) {
+        if (roll < 0) {
             
          if (transform.position.y < 0.2f) {
         
         
-        MonsterScareGold GoldPos = (MonsterScareGold)Instantiate(Scare, transform.position, RunFunction2.transform.rotation);
+        Instantiate(Scare, transform.position, player.transform.rotation);
         
         }           
             

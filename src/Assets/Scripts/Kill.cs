@@ -9,10 +9,8 @@ public int timer;
         if (timer > 1000) {
             Destroy(this.gameObject);
         }
-         float newY = transform.position.y - 0.01f;
-         Vector3 temp;
-         temp = transform.position;
-         temp.y = newY;
-         transform.position = temp;
+         Vector3 position = transform.position;
+         position.y -= 0.01f;
+         transform.position = position;
 	}
 }

@@ -96,10 +96,9 @@ float blue;
               bob = bob + Mathf.Sin(CameraBob) / 80;
               
               
-              float temp11 = INICamPos + bob;
-            Vector3 temp111 = Camera.mainCamera.transform.localPosition;
-           temp111.y = temp11;
-           Camera.mainCamera.transform.localPosition = temp111;
+            Vector3 camPos = Camera.mainCamera.transform.localPosition;
+           camPos.y = INICamPos + bob;
+           Camera.mainCamera.transform.localPosition = camPos;
               
              
                
@@ -167,9 +166,9 @@ float blue;
     ((Light)GetComponent(typeof(Light))).light.color = new Color(red, green, blue);
     
      if (MonsterNear == true) {
-        var e = Mathf.PerlinNoise(random, Time.time * 10);
+        var shake = Mathf.PerlinNoise(random, Time.time * 10);
         
-        if (MainTorch == true) Camera.mainCamera.transform.localRotation *= Quaternion.Euler(0, 0, (Mathf.Lerp(-3f, 3f, e)));
+        if (MainTorch == true) Camera.mainCamera.transform.localRotation *= Quaternion.Euler(0, 0, (Mathf.Lerp(-3f, 3f, shake)));
         
         
         if (!isStaff) {

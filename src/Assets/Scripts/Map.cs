@@ -18,20 +18,17 @@ public class Map : MonoBehaviour {
 	// 
 	
 	public virtual void Start() {
-		LevelMaker2 script = (LevelMaker2)UnityEngine.Object.FindObjectOfType(typeof(LevelMaker2));
 		player = GameObject.FindWithTag( "Player" );
 	}
 	
 	public virtual void OnGUI() {
-		bool boolOn = true;
-		
 		if(Input.GetKey(KeyCode.Tab)) {
 			GUI.DrawTexture(new Rect(Screen.width*0.1f,Screen.height*0.1f,Screen.width*0.8f,Screen.height*0.8f), d);
 			
 			player = GameObject.FindWithTag( "Player");
 			
 			for(int i=0;i<pieces.Length;i++) {
-				if(pieces[i] != null && pieces[i].Revelead == boolOn) {
+				if(pieces[i] != null && pieces[i].Revelead == true) {
 				GUI.DrawTexture(new Rect(pieces[i].transform.position.x*Screen.width*0.0185f + Screen.width*0.4f, pieces[i].transform.position.z*Screen.width*0.0185f + Screen.height/4, Screen.width*0.015f, Screen.width*0.015f), pieces[i].texture);
 				}
 			}

@@ -23,30 +23,28 @@ public class Monsters2 : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
 		if (timer < Time.time && !Disengage)
 		{
-			timer = Time.time + (float)AgressionLvL;
+			timer = Time.time + AgressionLvL;
 			Teleport();
 		}
 		transform.LookAt(player.transform);
-		if (IsPlayerLooking() == flag && CanSeePlayer() == flag && !Disengage)
+		if (IsPlayerLooking() == true && CanSeePlayer() == true && !Disengage)
 		{
 			AudioSource.PlayClipAtPoint(Found, transform.position);
 			timer = Time.time + 1;
 			Disengage = true;
 		}
-		if (Disengage == flag)
+		if (Disengage == true)
 		{
 			player.transform.LookAt(transform);
 			if (!(timer >= Time.time))
 			{
 				Disengage = false;
-				int num = 10000;
 				Vector3 position = transform.position;
-				position.y = num;
+				position.y = 10000;
 				transform.position = position;
-				timer = Time.time + (float)AgressionLvL;
+				timer = Time.time + AgressionLvL;
 			}
 		}
 	}
@@ -71,8 +69,8 @@ public class Monsters2 : MonoBehaviour
 
 	public virtual bool IsPlayerLooking()
 	{
-		float num = Quaternion.Angle(Camera.main.transform.rotation, transform.rotation);
-		return num > 150f;
+		float angle = Quaternion.Angle(Camera.main.transform.rotation, transform.rotation);
+		return angle > 150f;
 	}
 
 	public virtual bool CanSeePlayer()

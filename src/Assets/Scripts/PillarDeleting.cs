@@ -10,9 +10,9 @@ public class PillarDeleting : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		var currentRot = (transform.rotation.eulerAngles - new Vector3(0, Angle, 0));
-		var Euler = transform.rotation;
-		Euler.eulerAngles = currentRot;
-		transform.rotation = Euler;
+		var rotation = transform.rotation;
+		rotation.eulerAngles = currentRot;
+		transform.rotation = rotation;
 	}
 	
 	

@@ -11,14 +11,13 @@ public class PillarDeletingThickOne : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		bool tru = true;
 		Timer++;
 		collider.isTrigger = !collider.isTrigger;
 		if (Timer > 25) {
 			collider.isTrigger = false;
 			Destroy(GetComponent(typeof(Rigidbody)));
 			Destroy(GetComponent(typeof(PillarDeletingThickOne)));
-			if (isPuzzle == tru) {
+			if (isPuzzle == true) {
 				Destroy(GetComponent(typeof(Collider)));
 			}
 		}

@@ -21,8 +21,7 @@ public class SoundScare : MonoBehaviour {
 	}
 	
 	public virtual void Update() {
-		bool boolOn = true;
-		if(TrapPlayed == boolOn && !audio.isPlaying) {
+		if(TrapPlayed == true && !audio.isPlaying) {
 			timer += 1* Time.deltaTime;
 			if(timer > 4.5f) Destroy(gameObject);
 		}

@@ -21,7 +21,7 @@ public class SpiritBomb : MonoBehaviour
 	public virtual void Start()
 	{
 		player = GameObject.FindWithTag("Player");
-		TimerScare = (float)UnityEngine.Random.Range(50, 100) + Time.time;
+		TimerScare = UnityEngine.Random.Range(50, 100) + Time.time;
 		audio.Stop();
 	}
 
@@ -32,9 +32,8 @@ public class SpiritBomb : MonoBehaviour
 			rigidbody.velocity *= 0f;
 			light.enabled = false;
 			transform.position = player.transform.position;
-			int num = -1;
 			Vector3 position = transform.position;
-			position.y = num;
+			position.y = -1;
 			transform.position = position;
 			waypoints.length = 0;
 			CurrentWayPoint = 0;
@@ -47,8 +46,8 @@ public class SpiritBomb : MonoBehaviour
 			if (!(Time.time <= 5f))
 			{
 				Vector3 position3 = player.transform.position;
-				float num2 = Vector3.Distance(player.transform.position, (Vector3)waypoints[waypoints.length - 1]);
-				if (num2 > 0.3f || waypoints.length == 0)
+				float moved = Vector3.Distance(player.transform.position, (Vector3)waypoints[waypoints.length - 1]);
+				if (moved > 0.3f || waypoints.length == 0)
 				{
 					waypoints.Push(position3);
 				}
@@ -59,16 +58,16 @@ public class SpiritBomb : MonoBehaviour
 					{
 						audio.Play();
 					}
-					float num3 = Vector3.Distance(transform.position, (Vector3)waypoints[CurrentWayPoint]);
-					if (!(num3 >= 0.4f) && CurrentWayPoint < waypoints.length - 1)
+					float distanceToWaypoint = Vector3.Distance(transform.position, (Vector3)waypoints[CurrentWayPoint]);
+					if (!(distanceToWaypoint >= 0.4f) && CurrentWayPoint < waypoints.length - 1)
 					{
 						CurrentWayPoint++;
 					}
 				}
-				float num4 = Vector3.Distance(player.transform.position, transform.position);
-				if (!(num4 >= 0.3f) && !(TimerScare >= Time.time))
+				float distanceToPlayer = Vector3.Distance(player.transform.position, transform.position);
+				if (!(distanceToPlayer >= 0.3f) && !(TimerScare >= Time.time))
 				{
-					TimerScare = (float)UnityEngine.Random.Range(50, 100) + Time.time;
+					TimerScare = UnityEngine.Random.Range(50, 100) + Time.time;
 					light.enabled = false;
 					positioned = false;
 					audio.volume = audio.volume - Time.deltaTime * 1f;

@@ -19,8 +19,7 @@ public class SprayTrap : MonoBehaviour {
 	}
 	
 	public virtual void Update() {
-		bool boolOn = true;
-		if(TrapPlayed == boolOn) {
+		if(TrapPlayed == true) {
 			timer += 1* Time.deltaTime;
 			if(timer > 4.5f) Destroy(gameObject);
 		}

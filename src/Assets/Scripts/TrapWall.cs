@@ -18,10 +18,9 @@ public class TrapWall : MonoBehaviour {
 	
 	public virtual void Update() {
 		x+=Time.deltaTime*1;
-		var y = Mathf.Sin(x)/5+0.25f;
-		Vector3 temp = transform.localPosition;
-		temp.y = y;
-		transform.localPosition = temp;
+		Vector3 position = transform.localPosition;
+		position.y = Mathf.Sin(x)/5+0.25f;
+		transform.localPosition = position;
 	}
 	
 	public virtual void Main() {

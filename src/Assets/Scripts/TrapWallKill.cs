@@ -24,8 +24,7 @@ public class TrapWallKill : MonoBehaviour {
 	}
 	
 	public virtual void OnTriggerStay(Collider other) {
-		bool boolOn = true;
-		if(other.tag == "Player" && killing == boolOn) {
+		if(other.tag == "Player" && killing == true) {
 			ValdetecSavingLoadingSystem gamecontrol = (ValdetecSavingLoadingSystem)UnityEngine.Object.FindObjectOfType(typeof(ValdetecSavingLoadingSystem));
 			gamecontrol.gameOver = true;
 		}

@@ -22,7 +22,6 @@ public class Vine : MonoBehaviour {
 	public virtual void Update() {
 		if(timer+1 < Time.time) {
 			RaycastHit hit;
-			hit = default(RaycastHit);
 			Vector3 fwd = transform.TransformDirection(Vector3.back);
 			
 			if(!IsSkelly) {
@@ -42,7 +41,7 @@ public class Vine : MonoBehaviour {
 			Vector3 right = transform.TransformDirection(Vector3.right);
 			if(!isOther) transform.position += (right*Random.Range(-0.2f,0.2f));
 			
-			Destroy((Vine)this.GetComponent(typeof(Vine)));
+			Destroy(this.GetComponent(typeof(Vine)));
 		}
 	}
 	

@@ -56,8 +56,7 @@ public class WallTorch : MonoBehaviour {
 	}
 	
 	public virtual void Update() {
-		bool boolOn = true;
-		if(isON == boolOn) {
+		if(isON == true) {
 			 if(x>1) {
 				x = 1;
 				MonsterNear = false;
@@ -85,7 +84,7 @@ public class WallTorch : MonoBehaviour {
 			
 			((Light)GetComponent(typeof(Light))).light.color = new Color(red, green, blue);
 			
-			if(MonsterNear == boolOn) {
+			if(MonsterNear == true) {
 				flame1.active = false;
 				flame2.active = false;
 				flame3.active = false;

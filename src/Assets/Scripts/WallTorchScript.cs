@@ -40,7 +40,6 @@ public class WallTorchScript : MonoBehaviour {
 		}
 		if(timer == 33) {
 			RaycastHit hit;
-			hit = default(RaycastHit);
 			var fwd = transform.TransformDirection(Vector3.right);
 			if(Physics.Raycast(transform.position + new Vector3(0,0.1f,0), fwd, out hit)) {
 				Debug.DrawLine(transform.position + new Vector3(0,0.1f,0), hit.point, Color.blue);

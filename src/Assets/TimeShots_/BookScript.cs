@@ -52,8 +52,8 @@ FlashMaterial.material.SetColor("_Emission",new Color(Xflash,Xflash,Xflash));
 }
 
 public virtual void OnMouseUp () {
-	var GM = GameObject.FindWithTag("Player");
-	var dist = Vector3.Distance(transform.position,GM.transform.position);
+	var player = GameObject.FindWithTag("Player");
+	var dist = Vector3.Distance(transform.position,player.transform.position);
 	if (dist<0.55f)
 	{
 	showGUI=true;

@@ -11,8 +11,8 @@ public virtual void Update () {
 public virtual void OnTriggerEnter (Collider other) {
 	if (other.tag=="Player")
 	{
-	RunFunction SlowTime = other.GetComponent(typeof(RunFunction)) as RunFunction;
-	SlowTime.Slow=Time.time+5;
+	RunFunction player = other.GetComponent(typeof(RunFunction)) as RunFunction;
+	player.Slow=Time.time+5;
 	}
 }
 }

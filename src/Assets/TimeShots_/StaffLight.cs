@@ -85,10 +85,8 @@ if (Input.GetKey(KeyCode.UpArrow)||Input.GetKey(KeyCode.LeftArrow)||Input.GetKey
 	//Camera Bob
 	CameraBob+=7*Time.deltaTime;
 	bob+=Mathf.Sin(CameraBob)/80;
-	float newpos=INICamPos+bob;
-	
 	Vector3 camPos = Camera.mainCamera.transform.localPosition;
-	camPos.y=newpos;
+	camPos.y=INICamPos+bob;
 	Camera.mainCamera.transform.localPosition = camPos;
 	if (!audio.isPlaying)
 		audio.Play();

@@ -69,7 +69,7 @@ public virtual bool CanSeePlayer (Vector3 direction) {
      var fwd = player.transform.position - transform.position - direction;
     if (Physics.Raycast (transform.position + direction, fwd , out hit)){
      Debug.DrawLine (transform.position + direction,hit.point,Color.blue);
-    return (hit.transform.tag == "Player"&&hit.distance<100) ? true : false;}
+    return hit.transform.tag == "Player"&&hit.distance<100;}
     else
     return false;
 
