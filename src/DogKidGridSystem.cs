@@ -42,10 +42,9 @@ public class DogKidGridSystem : MonoBehaviour
             if (reset == false)
             {
                 Grownling = false;
-                Vector3 e = default(Vector3);
-                Quaternion f = parent.rotation;
-                f.eulerAngles = e = new Vector3(0, 0, 0);
-                parent.rotation = f;
+                Quaternion rotation = parent.rotation;
+                rotation.eulerAngles = new Vector3(0, 0, 0);
+                parent.rotation = rotation;
                 reset = true;
             }
             if (isColiding == false && tryChangePath == false)
@@ -77,60 +76,53 @@ public class DogKidGridSystem : MonoBehaviour
                 parent.Translate(UnityEngine.Vector3.forward * Time.deltaTime * 0.7f);
             }
             parent.LookAt(player.transform);
-            int x = 0;
             Quaternion rotation = parent.rotation;
             Vector3 eulerAngles = rotation.eulerAngles;
-            float num = eulerAngles.x = x;
-            Vector3 eulerAngles2 = rotation.eulerAngles = eulerAngles;
+            eulerAngles.x = 0;
+            rotation.eulerAngles = eulerAngles;
             parent.rotation = rotation;
-            int z = 0;
             Quaternion rotation2 = parent.rotation;
             Vector3 eulerAngles3 = rotation2.eulerAngles;
-            float num2 = eulerAngles3.z = z;
-            Vector3 eulerAngles4 = rotation2.eulerAngles = eulerAngles3;
+            eulerAngles3.z = 0;
+            rotation2.eulerAngles = eulerAngles3;
             parent.rotation = rotation2;
             reset = false;
         }
-        float num3 = 0.3f;
         Vector3 position = parent.position;
-        float num4 = position.y = num3;
-        Vector3 position2 = parent.position = position;
+        position.y = 0.3f;
+        parent.position = position;
     }
 
     public virtual void CheckGrid()
     {
         if (!(parent.position.z <= movementZ + 0.8f))
         {
-            float num = movementZ + 0.8f;
             Vector3 position = parent.position;
-            float num2 = position.z = num;
+            position.z = movementZ + 0.8f;
             parent.position = position;
             movementZ = parent.position.z;
             tryChangePath = true;
         }
         if (!(parent.position.z >= movementZ - 0.8f))
         {
-            float num3 = movementZ - 0.8f;
             Vector3 position2 = parent.position;
-            float num4 = position2.z = num3;
+            position2.z = movementZ - 0.8f;
             parent.position = position2;
             movementZ = parent.position.z;
             tryChangePath = true;
         }
         if (!(parent.position.x <= movementX + 0.8f))
         {
-            float num5 = movementX + 0.8f;
             Vector3 position3 = parent.position;
-            float num6 = position3.x = num5;
+            position3.x = movementX + 0.8f;
             parent.position = position3;
             movementX = parent.position.x;
             tryChangePath = true;
         }
         if (!(parent.position.x >= movementX - 0.8f))
         {
-            float num7 = movementX - 0.8f;
             Vector3 position4 = parent.position;
-            float num8 = position4.x = num7;
+            position4.x = movementX - 0.8f;
             parent.position = position4;
             movementX = parent.position.x;
             tryChangePath = true;
@@ -156,7 +148,7 @@ public class DogKidGridSystem : MonoBehaviour
     public virtual void randomDirection()
     {
         direction = UnityEngine.Random.Range(-1, 2);
-        while ((float)direction == 0f)
+        while (direction == 0f)
         {
             direction = UnityEngine.Random.Range(-1, 2);
         }

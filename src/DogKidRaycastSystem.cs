@@ -59,20 +59,18 @@ public class DogKidRaycastSystem : MonoBehaviour
     public virtual void MoveDog()
     {
         RaycastHit hitInfo = default(RaycastHit);
-        float num = UnityEngine.Vector3.Distance(transform.position, player.transform.position);
+        float distance = UnityEngine.Vector3.Distance(transform.position, player.transform.position);
         if (!Physics.Raycast(transform.position, UnityEngine.Vector3.down, out hitInfo))
         {
-            while (!(num >= 4))
+            while (!(distance >= 4))
             {
-                float num2 = UnityEngine.Random.Range(0, lvlSize) * 0.8f;
                 Vector3 position = transform.position;
-                float num3 = position.x = num2;
-                Vector3 position2 = transform.position = position;
-                float num4 = UnityEngine.Random.Range(0, lvlSize) * 0.8f;
-                Vector3 position3 = transform.position;
-                float num5 = position3.z = num4;
-                Vector3 position4 = transform.position = position3;
-                num = UnityEngine.Vector3.Distance(transform.position, player.transform.position);
+                position.x = UnityEngine.Random.Range(0, lvlSize) * 0.8f;
+                transform.position = position;
+                Vector3 position2 = transform.position;
+                position2.z = UnityEngine.Random.Range(0, lvlSize) * 0.8f;
+                transform.position = position2;
+                distance = UnityEngine.Vector3.Distance(transform.position, player.transform.position);
             }
         }
     }
@@ -81,7 +79,7 @@ public class DogKidRaycastSystem : MonoBehaviour
     {
         ValdetecSavingLoadingSystem valdetecSavingLoadingSystem = (ValdetecSavingLoadingSystem)UnityEngine.Object.FindObjectOfType(typeof(ValdetecSavingLoadingSystem));
         TimeSinceCreated = valdetecSavingLoadingSystem.showLoadTimer / 60;
-        float num = UnityEngine.Vector3.Distance(transform.position, player.transform.position);
+        float distance = UnityEngine.Vector3.Distance(transform.position, player.transform.position);
         if (kill == true)
         {
             valdetecSavingLoadingSystem.gameOver = true;
@@ -90,23 +88,18 @@ public class DogKidRaycastSystem : MonoBehaviour
         else
         {
             MoveDog();
-            while ((!(num >= 4) && TimeSinceCreated + 8 <= UnityEngine.Time.time) && CanSeePlayer(UnityEngine.Vector3.zero) == false)
+            while ((!(distance >= 4) && TimeSinceCreated + 8 <= UnityEngine.Time.time) && CanSeePlayer(UnityEngine.Vector3.zero) == false)
             {
-                float num2 = UnityEngine.Random.Range(0, lvlSize) * 0.8f;
                 Vector3 position = transform.position;
-                float num3 = position.x = num2;
-                Vector3 position2 = transform.position = position;
-                float num4 = UnityEngine.Random.Range(0, lvlSize) * 0.8f;
-                Vector3 position3 = transform.position;
-                float num5 = position3.z = num4;
-                Vector3 position4 = transform.position = position3;
-                num = UnityEngine.Vector3.Distance(transform.position, player.transform.position);
+                position.x = UnityEngine.Random.Range(0, lvlSize) * 0.8f;
+                transform.position = position;
+                Vector3 position2 = transform.position;
+                position2.z = UnityEngine.Random.Range(0, lvlSize) * 0.8f;
+                transform.position = position2;
+                distance = UnityEngine.Vector3.Distance(transform.position, player.transform.position);
             }
-            Vector3 direction = transform.TransformDirection(UnityEngine.Vector3.forward);
-            Vector3 direction2 = transform.TransformDirection(UnityEngine.Vector3.left);
-            Vector3 direction3 = transform.TransformDirection(UnityEngine.Vector3.right);
             ChasePlayer();
-            float num6 = UnityEngine.Vector3.Distance(transform.position, player.transform.position);
+            float distanceToPlayer = UnityEngine.Vector3.Distance(transform.position, player.transform.position);
             if (canSeePlayer == true && !(followPlayer >= UnityEngine.Time.time))
             {
                 waitTimer += (1 * UnityEngine.Time.deltaTime);
@@ -177,9 +170,9 @@ public class DogKidRaycastSystem : MonoBehaviour
                     }
                 }
             }
-            if (num6 >= 0.4f || !(TimeSinceCreated + 8 >= UnityEngine.Time.time))
+            if (distanceToPlayer >= 0.4f || !(TimeSinceCreated + 8 >= UnityEngine.Time.time))
             {
-                if (num6 < 0.4f)
+                if (distanceToPlayer < 0.4f)
                 {
                     kill = true;
                 }
@@ -212,9 +205,8 @@ public class DogKidRaycastSystem : MonoBehaviour
             {
                 waypoints.Push(position);
             }
-            Vector3 vector = default(Vector3);
-            vector = (Vector3)waypoints[CurrentWayPoint];
-            Quaternion quaternion = Quaternion.LookRotation(vector - transform.position);
+            Vector3 waypoint = (Vector3)waypoints[CurrentWayPoint];
+            Quaternion quaternion = Quaternion.LookRotation(waypoint - transform.position);
             transform.rotation = quaternion;
             if (!anim.animation.IsPlaying("Dog_Crouch"))
             {
@@ -226,15 +218,13 @@ public class DogKidRaycastSystem : MonoBehaviour
             {
                 CurrentWayPoint++;
             }
-            float num4 = 0.3f;
             Vector3 position2 = transform.position;
-            float num5 = position2.y = num4;
-            Vector3 position3 = transform.position = position2;
-            int y = 0;
+            position2.y = 0.3f;
+            transform.position = position2;
             Quaternion rotation = transform.rotation;
             Vector3 eulerAngles = rotation.eulerAngles;
-            float num6 = eulerAngles.x = y;
-            Vector3 eulerAngles2 = rotation.eulerAngles = eulerAngles;
+            eulerAngles.x = 0;
+            rotation.eulerAngles = eulerAngles;
             transform.rotation = rotation;
         }
         else if (!(followPlayer >= UnityEngine.Time.time))
@@ -243,9 +233,8 @@ public class DogKidRaycastSystem : MonoBehaviour
             {
                 waypoints.length = (0);
                 CurrentWayPoint = 0;
-                Vector3 zero = UnityEngine.Vector3.zero;
                 Quaternion rotation = transform.rotation;
-                Vector3 eulerAngles = rotation.eulerAngles = zero;
+                rotation.eulerAngles = UnityEngine.Vector3.zero;
                 transform.rotation = rotation;
                 Movement();
                 if (!(Cooldown + 1 >= UnityEngine.Time.time))
@@ -309,7 +298,7 @@ public class DogKidRaycastSystem : MonoBehaviour
                         transform.Translate(UnityEngine.Vector3.left * Time.deltaTime * Movespeed);
                         isMoving = true;
                         var rotation = graphics.rotation;
-                        Vector3 eulerAngles = rotation.eulerAngles = new Vector3(0, 270, 0);
+                        rotation.eulerAngles = new Vector3(0, 270, 0);
                         graphics.rotation = rotation;
                     }
                 }
@@ -326,7 +315,7 @@ public class DogKidRaycastSystem : MonoBehaviour
                         transform.Translate(UnityEngine.Vector3.right * Time.deltaTime * Movespeed);
                         isMoving = true;
                         var rotation2 = graphics.rotation;
-                        Vector3 eulerAngles2 = rotation2.eulerAngles = new Vector3(0, 90, 0);
+                        rotation2.eulerAngles = new Vector3(0, 90, 0);
                         graphics.rotation = rotation2;
                     }
                 }
@@ -343,7 +332,7 @@ public class DogKidRaycastSystem : MonoBehaviour
                         transform.Translate(UnityEngine.Vector3.back * Time.deltaTime * Movespeed);
                         isMoving = true;
                         var rotation3 = graphics.rotation;
-                        Vector3 eulerAngles3 = rotation3.eulerAngles = new Vector3(0, 180, 0);
+                        rotation3.eulerAngles = new Vector3(0, 180, 0);
                         graphics.rotation = rotation3;
                     }
                 }
@@ -360,7 +349,7 @@ public class DogKidRaycastSystem : MonoBehaviour
                         transform.Translate(UnityEngine.Vector3.forward * Time.deltaTime * Movespeed);
                         isMoving = true;
                         var rotation4 = graphics.rotation;
-                        Vector3 eulerAngles4 = rotation4.eulerAngles = new Vector3(0, 0, 0);
+                        rotation4.eulerAngles = new Vector3(0, 0, 0);
                         graphics.rotation = rotation4;
                     }
                 }

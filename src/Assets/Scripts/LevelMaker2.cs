@@ -34,8 +34,7 @@ public class LevelMaker2 : MonoBehaviour {
    
    
    
-   Map MapSpawn = null;
-        MapSpawn = (Map)Instantiate(map, transform.position , Quaternion.Euler(180, 0, 0));
+        Instantiate(map, transform.position , Quaternion.Euler(180, 0, 0));
      
         
 	}
@@ -53,10 +52,9 @@ public class LevelMaker2 : MonoBehaviour {
         Destroy(pieces[i].gameObject);
         }
         player.transform.position = StartPos;
-        Vector3 temp22;
-        temp22 = player.transform.position;
-        temp22.y = 0.5f;
-        player.transform.position = temp22;
+        Vector3 position = player.transform.position;
+        position.y = 0.5f;
+        player.transform.position = position;
         ((RunFunction)player.GetComponent(typeof(RunFunction))).Blinked = false;
             
         }
@@ -71,9 +69,7 @@ public class LevelMaker2 : MonoBehaviour {
         pieces = new Piece[levelSize*levelSize];
          for (var x = 0; x < levelSize; x++) {
          for (var y = 0; y < levelSize; y++) {
-             Piece piece = null;
-           
-                piece = (Piece)Instantiate(basicPiece, transform.position + new Vector3(0.8f * x, 0, 0.8f * y), Quaternion.Euler(270, 0, 0));
+             Piece piece = (Piece)Instantiate(basicPiece, transform.position + new Vector3(0.8f * x, 0, 0.8f * y), Quaternion.Euler(270, 0, 0));
                 pieces[x *levelSize + y] = piece;
             }
         }
@@ -168,12 +164,10 @@ public class LevelMaker2 : MonoBehaviour {
              pieces[StartPiece].isPartOfMaze = true;
              pieces[StartPiece].isStartPiece = true; 
         StartCHosen = true;
-        GameObject startObject = null;
-startObject = (GameObject)Instantiate(exit, pieces[StartPiece].transform.position , Quaternion.Euler(0, 0, 0));
- int tempStart = 0;
-            Vector3 temp33 = startObject.transform.position;
-           temp33.y = tempStart;
-           startObject.transform.position = temp33;
+        GameObject startObject = (GameObject)Instantiate(exit, pieces[StartPiece].transform.position , Quaternion.Euler(0, 0, 0));
+            Vector3 startPosition = startObject.transform.position;
+           startPosition.y = 0;
+           startObject.transform.position = startPosition;
            }
              
               StartPiece = Random.Range(0, levelSize*levelSize);
@@ -187,26 +181,22 @@ startObject = (GameObject)Instantiate(exit, pieces[StartPiece].transform.positio
              pieces[StartPiece].isEndPiece = true;
              BotCHosen = true;
              
-             GameObject endObject = null;
-endObject = (GameObject)Instantiate(entrance, pieces[StartPiece].transform.position , Quaternion.Euler(0, 0, 0));
-int tempEnd = 0;
-            Vector3 temp44 = endObject.transform.position;
-           temp44.y = tempEnd;
-           endObject.transform.position = temp44;
+             GameObject endObject = (GameObject)Instantiate(entrance, pieces[StartPiece].transform.position , Quaternion.Euler(0, 0, 0));
+            Vector3 endPosition = endObject.transform.position;
+           endPosition.y = 0;
+           endObject.transform.position = endPosition;
                
-             var x = Random.Range(0, 100);
+             var roll = Random.Range(0, 100);
              
-                  if (x < 75) {
+                  if (roll < 75) {
                   
-                  GameObject toSpawn = null;
-                  toSpawn = (GameObject)Instantiate(dogKid, pieces[StartPiece].transform.position , Quaternion.Euler(0, 0, 0));
-                       float temp3 = 0.3f;
-            Vector3 temp33 = toSpawn.transform.position;
-            temp33.y = temp3;
-           toSpawn.transform.position = temp33;
-                  DogKidRaycastSystem RunFunction2 = (DogKidRaycastSystem)toSpawn.GetComponent(typeof(DogKidRaycastSystem));
+                  GameObject toSpawn = (GameObject)Instantiate(dogKid, pieces[StartPiece].transform.position , Quaternion.Euler(0, 0, 0));
+            Vector3 dogPosition = toSpawn.transform.position;
+            dogPosition.y = 0.3f;
+           toSpawn.transform.position = dogPosition;
+                  DogKidRaycastSystem dog = (DogKidRaycastSystem)toSpawn.GetComponent(typeof(DogKidRaycastSystem));
         
-                  RunFunction2.lvlSize = levelSize;  
+                  dog.lvlSize = levelSize;  
                   }
              }
               StartPiece = Random.Range(levelSize*levelSize - levelSize, levelSize*levelSize);
