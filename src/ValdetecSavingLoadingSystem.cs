@@ -139,9 +139,8 @@ public class ValdetecSavingLoadingSystem : MonoBehaviour{
 	public virtual void Save (){
 		if(lvl > MaxLvl){
 			for(int i=0;i <  Objects.length;i++){
-				GameObject subject = default(GameObject) ;
 				if(Objects[i] != null && !Objects[i].Equals(null)){
-					subject = (GameObject) Objects[i];
+					GameObject subject = (GameObject) Objects[i];
 					subject.SetActive(false);
 				}
 			} 
@@ -150,8 +149,7 @@ public class ValdetecSavingLoadingSystem : MonoBehaviour{
 				UnityEngine.Object.Destroy(old.gameObject);
 			}
 			if(lvl != 5){
-				LevelMaker2 newer = default(LevelMaker2) ;
-				newer = (LevelMaker2) GameObject.Instantiate(lvlMaker,transform.position,Quaternion.Euler(0, 90, 0));
+				GameObject.Instantiate(lvlMaker,transform.position,Quaternion.Euler(0, 90, 0));
 				Score += 10;
 				if(PlayerPosition.length < lvl){
 					PlayerPosition.Push(player.transform.position);
@@ -161,8 +159,7 @@ public class ValdetecSavingLoadingSystem : MonoBehaviour{
 				if(PlayerPosition.length < lvl){
 					PlayerPosition.Push(player.transform.position);
 				}	
-				GameObject newer = default(GameObject) ;
-				newer = (GameObject) GameObject.Instantiate(LastLevel,transform.position,Quaternion.Euler(0, 90, 0));
+				GameObject.Instantiate(LastLevel,transform.position,Quaternion.Euler(0, 90, 0));
 				((RunFunction) player.GetComponent(typeof(RunFunction))).Blinked = false;
 				player.transform.position = transform.position;
 				Vector3 position = player.transform.position;
@@ -173,9 +170,8 @@ public class ValdetecSavingLoadingSystem : MonoBehaviour{
 		}
 		else{
 		for(int i=0;i <  Objects.length; i++){
-			GameObject subject = default(GameObject) ;
     		if(Objects[i] != null && !Objects[i].Equals(null)){
-     		   subject = (GameObject) Objects[i];
+     		   GameObject subject = (GameObject) Objects[i];
      		   subject.SetActive(false);
 			}
 		}
@@ -192,18 +188,15 @@ public class ValdetecSavingLoadingSystem : MonoBehaviour{
 		sourceV = (int) lvlSize[(lvl - 1)];
 		}
 		for(int i=sourceV;i <  targetV; i++){
-			GameObject subject = default(GameObject) ;
     		if(Objects[i] != null && !Objects[i].Equals(null)){
-     		   subject = (GameObject) Objects[i];
+     		   GameObject subject = (GameObject) Objects[i];
      		   subject.SetActive(true);
 			}
 		}
-		Vector3 POS = default(Vector3);
 		if(lvl !=1){
 		PlayerPosition[(lvl - 2)] = player.transform.position;}
-		 POS = (Vector3) PlayerPosition[lvl - 1];
 		((RunFunction) player.GetComponent(typeof(RunFunction))).Blinked = false;
-		player.transform.position = POS;
+		player.transform.position = (Vector3) PlayerPosition[lvl - 1];
 		}
 	}
 	
@@ -211,9 +204,8 @@ public class ValdetecSavingLoadingSystem : MonoBehaviour{
 			PlayerPosition[(lvl - 1)] = player.transform.position;
 			lvl--;
 			for(int i=0;i <  Objects.length; i++){
-			GameObject subject = default(GameObject) ;
     		if(Objects[i] != null && !Objects[i].Equals(null)){
-     		   subject = (GameObject) Objects[i];
+     		   GameObject subject = (GameObject) Objects[i];
      		   subject.SetActive(false);
 			}
 			}
@@ -223,17 +215,14 @@ public class ValdetecSavingLoadingSystem : MonoBehaviour{
 				sourceV = (int) lvlSize[lvl - 1];
 			}
 			for(int i=sourceV;i <  targetV; i++){
-				GameObject subject = default(GameObject) ;
     			if(Objects[i] != null && !Objects[i].Equals(null)){
-     			   subject = (GameObject) Objects[i];
+     			   GameObject subject = (GameObject) Objects[i];
      			   subject.SetActive(true);
 				}
 			}
-			Vector3 POS = default(Vector3);
 			if(lvl !=0){
-			POS = (Vector3) PlayerPosition[(lvl - 1)];
 			((RunFunction) player.GetComponent(typeof(RunFunction))).Blinked = false;
-			player.transform.position = POS;
+			player.transform.position = (Vector3) PlayerPosition[(lvl - 1)];
 			}
 			else{
 			((RunFunction) player.GetComponent(typeof(RunFunction))).Blinked = false;
