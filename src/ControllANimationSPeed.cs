@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityScript.Lang;
 using UnityEngine;
-using Boo.Lang;
 
 [Serializable]
 public class ControllANimationSPeed : MonoBehaviour
@@ -20,18 +19,9 @@ public class ControllANimationSPeed : MonoBehaviour
 
     public virtual void Update()
     {
-        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(animation);
-        while (enumerator.MoveNext())
+        foreach (AnimationState animationState in animation)
         {
-            AnimationState animationState;
-            object obj = enumerator.Current;
-            if (!(obj is AnimationState))
-            {
-                obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(AnimationState));
-            }
-            animationState = (AnimationState)obj;
             animationState.speed = animationSpeed;
-            UnityRuntimeServices.Update(enumerator, animationState);
         }
     }
 

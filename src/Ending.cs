@@ -1,7 +1,6 @@
 using System;
 using UnityScript.Lang;
 using UnityEngine;
-using Boo.Lang;
 
 [Serializable]
 public class Ending : MonoBehaviour

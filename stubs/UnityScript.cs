@@ -1,6 +1,5 @@
-// Replacement for UnityScript's runtime (UnityScript.Lang.Array, UnityScript.Lang.UnityRuntimeServices,
-// Boo.Lang.Runtime.RuntimeServices), with the members that the game calls. Written here; not the maker's code.
-using System;
+// Replacement for UnityScript's runtime (UnityScript.Lang.Array), with the members that the game calls.
+// Written here; not the maker's code.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -33,23 +32,5 @@ namespace UnityScript.Lang
         }
 
         public IEnumerator GetEnumerator() => items.GetEnumerator();
-    }
-
-    public static class UnityRuntimeServices
-    {
-        public static IEnumerator GetEnumerator(object collection) =>
-            collection is IEnumerable e ? e.GetEnumerator() : new object[] { collection }.GetEnumerator();
-
-        // Writes a value-type element back into the collection being enumerated; class elements need nothing.
-        public static void Update(IEnumerator enumerator, object newValue) { }
-    }
-}
-
-namespace Boo.Lang.Runtime
-{
-    public static class RuntimeServices
-    {
-        public static object Coerce(object value, Type toType) =>
-            value == null || toType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, toType);
     }
 }
