@@ -48,70 +48,55 @@ public class LoadTraps : MonoBehaviour
 
 	public virtual void Start()
 	{
-		int num = default(int);
-		num = UnityEngine.Random.Range(0, 100);
+		int num = UnityEngine.Random.Range(0, 100);
 		if (num < 3)
 		{
-			SprayTrap sprayTrap = null;
-			sprayTrap = UnityEngine.Object.Instantiate(Spray, transform.position, Quaternion.Euler(270f, 0f, 0f)) as SprayTrap;
+			SprayTrap sprayTrap = UnityEngine.Object.Instantiate(Spray, transform.position, Quaternion.Euler(270f, 0f, 0f)) as SprayTrap;
 			sprayTrap.transform.parent = transform;
-			float x = sprayTrap.transform.position.x + UnityEngine.Random.Range(-0.2f, 0.2f);
 			Vector3 position = sprayTrap.transform.position;
-			position.x = x;
+			position.x += UnityEngine.Random.Range(-0.2f, 0.2f);
 			sprayTrap.transform.position = position;
-			float z = sprayTrap.transform.position.z + UnityEngine.Random.Range(-0.2f, 0.2f);
 			Vector3 position2 = sprayTrap.transform.position;
-			position2.z = z;
+			position2.z += UnityEngine.Random.Range(-0.2f, 0.2f);
 			sprayTrap.transform.position = position2;
 		}
 		else if (num < 20)
 		{
-			SoundScare soundScare = null;
-			soundScare = UnityEngine.Object.Instantiate(SoundScare, transform.position, Quaternion.Euler(270f, 0f, 0f)) as SoundScare;
+			SoundScare soundScare = UnityEngine.Object.Instantiate(SoundScare, transform.position, Quaternion.Euler(270f, 0f, 0f)) as SoundScare;
 			soundScare.transform.parent = transform;
-			float x2 = soundScare.transform.position.x + UnityEngine.Random.Range(-0.2f, 0.2f);
 			Vector3 position3 = soundScare.transform.position;
-			position3.x = x2;
+			position3.x += UnityEngine.Random.Range(-0.2f, 0.2f);
 			soundScare.transform.position = position3;
-			float z2 = soundScare.transform.position.z + UnityEngine.Random.Range(-0.2f, 0.2f);
 			Vector3 position4 = soundScare.transform.position;
-			position4.z = z2;
+			position4.z += UnityEngine.Random.Range(-0.2f, 0.2f);
 			soundScare.transform.position = position4;
 		}
 		num = UnityEngine.Random.Range(0, 100);
 		if (num < 10)
 		{
-			Gold gold = null;
-			gold = UnityEngine.Object.Instantiate(Goldie, transform.position, transform.rotation) as Gold;
+			Gold gold = UnityEngine.Object.Instantiate(Goldie, transform.position, transform.rotation) as Gold;
 			gold.transform.parent = transform;
-			float x3 = gold.transform.position.x + UnityEngine.Random.Range(-0.2f, 0.2f);
 			Vector3 position5 = gold.transform.position;
-			position5.x = x3;
+			position5.x += UnityEngine.Random.Range(-0.2f, 0.2f);
 			gold.transform.position = position5;
-			float z3 = gold.transform.position.z + UnityEngine.Random.Range(-0.2f, 0.2f);
 			Vector3 position6 = gold.transform.position;
-			position6.z = z3;
+			position6.z += UnityEngine.Random.Range(-0.2f, 0.2f);
 			gold.transform.position = position6;
 		}
 		else if (num < 10)
 		{
-			GameObject gameObject = null;
-			gameObject = UnityEngine.Object.Instantiate(Paper, transform.position, transform.rotation) as GameObject;
+			GameObject gameObject = UnityEngine.Object.Instantiate(Paper, transform.position, transform.rotation) as GameObject;
 			gameObject.transform.parent = transform;
-			float x4 = gameObject.transform.position.x + UnityEngine.Random.Range(-0.2f, 0.2f);
 			Vector3 position7 = gameObject.transform.position;
-			position7.x = x4;
+			position7.x += UnityEngine.Random.Range(-0.2f, 0.2f);
 			gameObject.transform.position = position7;
-			float z4 = gameObject.transform.position.z + UnityEngine.Random.Range(-0.2f, 0.2f);
 			Vector3 position8 = gameObject.transform.position;
-			position8.z = z4;
+			position8.z += UnityEngine.Random.Range(-0.2f, 0.2f);
 			gameObject.transform.position = position8;
-			float num2 = 0.03f;
 			Vector3 position9 = gameObject.transform.position;
-			position9.y = num2;
+			position9.y = 0.03f;
 			gameObject.transform.position = position9;
 		}
-		num = default(int);
 		num = UnityEngine.Random.Range(0, 100);
 		if (num < 75)
 		{
@@ -120,10 +105,9 @@ public class LoadTraps : MonoBehaviour
 			if (num < 20)
 			{
 				gameObject2 = (UnityEngine.Object.Instantiate(vine, transform.position, transform.rotation) as GameObject);
-				int num3 = 90 * UnityEngine.Random.Range(0, 5);
 				Quaternion rotation = gameObject2.transform.rotation;
 				Vector3 eulerAngles = rotation.eulerAngles;
-				eulerAngles.y = num3;
+				eulerAngles.y = 90 * UnityEngine.Random.Range(0, 5);
 				rotation.eulerAngles = eulerAngles;
 				gameObject2.transform.rotation = rotation;
 				gameObject2.transform.parent = transform;
@@ -131,10 +115,9 @@ public class LoadTraps : MonoBehaviour
 			else if (num < 60)
 			{
 				gameObject2 = (UnityEngine.Object.Instantiate(Skeleton, transform.position, transform.rotation) as GameObject);
-				int num4 = 90 * UnityEngine.Random.Range(0, 5);
 				Quaternion rotation2 = gameObject2.transform.rotation;
 				Vector3 eulerAngles3 = rotation2.eulerAngles;
-				eulerAngles3.y = num4;
+				eulerAngles3.y = 90 * UnityEngine.Random.Range(0, 5);
 				rotation2.eulerAngles = eulerAngles3;
 				gameObject2.transform.rotation = rotation2;
 				gameObject2.transform.parent = transform;
@@ -142,10 +125,9 @@ public class LoadTraps : MonoBehaviour
 			else if (num < 70)
 			{
 				gameObject2 = (UnityEngine.Object.Instantiate(vine2, transform.position, transform.rotation) as GameObject);
-				int num5 = 90 * UnityEngine.Random.Range(0, 5);
 				Quaternion rotation3 = gameObject2.transform.rotation;
 				Vector3 eulerAngles5 = rotation3.eulerAngles;
-				eulerAngles5.y = num5;
+				eulerAngles5.y = 90 * UnityEngine.Random.Range(0, 5);
 				rotation3.eulerAngles = eulerAngles5;
 				gameObject2.transform.rotation = rotation3;
 				gameObject2.transform.parent = transform;
@@ -153,23 +135,19 @@ public class LoadTraps : MonoBehaviour
 			else if (num < 80)
 			{
 				gameObject2 = (UnityEngine.Object.Instantiate(vine3, transform.position, transform.rotation) as GameObject);
-				int num6 = 90 * UnityEngine.Random.Range(0, 5);
 				Quaternion rotation4 = gameObject2.transform.rotation;
 				Vector3 eulerAngles7 = rotation4.eulerAngles;
-				eulerAngles7.y = num6;
+				eulerAngles7.y = 90 * UnityEngine.Random.Range(0, 5);
 				rotation4.eulerAngles = eulerAngles7;
 				gameObject2.transform.rotation = rotation4;
 				gameObject2.transform.parent = transform;
 			}
 			else
 			{
-				int num7 = default(int);
-				num7 = UnityEngine.Random.Range(0, Murals.Length);
-				GameObject gameObject3 = null;
-				gameObject3 = (UnityEngine.Object.Instantiate(Murals[num7], transform.position, transform.rotation) as GameObject);
-				float y = gameObject3.transform.position.y + 45f / 100f;
+				int num7 = UnityEngine.Random.Range(0, Murals.Length);
+				GameObject gameObject3 = (UnityEngine.Object.Instantiate(Murals[num7], transform.position, transform.rotation) as GameObject);
 				Vector3 position10 = gameObject3.transform.position;
-				position10.y = y;
+				position10.y += 0.45f;
 				gameObject3.transform.position = position10;
 				gameObject3.transform.parent = transform;
 			}
@@ -178,57 +156,48 @@ public class LoadTraps : MonoBehaviour
 			if (num < 15)
 			{
 				gameObject4 = (UnityEngine.Object.Instantiate(vineFloor1, transform.position, transform.rotation) as GameObject);
-				int num8 = UnityEngine.Random.Range(0, 360);
 				Quaternion rotation5 = gameObject4.transform.rotation;
 				Vector3 eulerAngles9 = rotation5.eulerAngles;
-				eulerAngles9.y = num8;
+				eulerAngles9.y = UnityEngine.Random.Range(0, 360);
 				rotation5.eulerAngles = eulerAngles9;
 				gameObject4.transform.rotation = rotation5;
-				float x5 = gameObject4.transform.position.x + UnityEngine.Random.Range(-0.2f, 0.2f);
 				Vector3 position11 = gameObject4.transform.position;
-				position11.x = x5;
+				position11.x += UnityEngine.Random.Range(-0.2f, 0.2f);
 				gameObject4.transform.position = position11;
-				float z5 = gameObject4.transform.position.z + UnityEngine.Random.Range(-0.2f, 0.2f);
 				Vector3 position12 = gameObject4.transform.position;
-				position12.z = z5;
+				position12.z += UnityEngine.Random.Range(-0.2f, 0.2f);
 				gameObject4.transform.position = position12;
 				gameObject4.transform.parent = transform;
 			}
 			else if (num < 30)
 			{
 				gameObject4 = (UnityEngine.Object.Instantiate(vineFloor2, transform.position, transform.rotation) as GameObject);
-				int num9 = UnityEngine.Random.Range(0, 360);
 				Quaternion rotation6 = gameObject4.transform.rotation;
 				Vector3 eulerAngles11 = rotation6.eulerAngles;
-				eulerAngles11.y = num9;
+				eulerAngles11.y = UnityEngine.Random.Range(0, 360);
 				rotation6.eulerAngles = eulerAngles11;
 				gameObject4.transform.rotation = rotation6;
-				float x6 = gameObject4.transform.position.x + UnityEngine.Random.Range(-0.2f, 0.2f);
 				Vector3 position13 = gameObject4.transform.position;
-				position13.x = x6;
+				position13.x += UnityEngine.Random.Range(-0.2f, 0.2f);
 				gameObject4.transform.position = position13;
-				float z6 = gameObject4.transform.position.z + UnityEngine.Random.Range(-0.2f, 0.2f);
 				Vector3 position14 = gameObject4.transform.position;
-				position14.z = z6;
+				position14.z += UnityEngine.Random.Range(-0.2f, 0.2f);
 				gameObject4.transform.position = position14;
 				gameObject4.transform.parent = transform;
 			}
 			else if (num < 45)
 			{
 				gameObject4 = (UnityEngine.Object.Instantiate(vineCeiling, transform.position, transform.rotation) as GameObject);
-				int num10 = UnityEngine.Random.Range(0, 360);
 				Quaternion rotation7 = gameObject4.transform.rotation;
 				Vector3 eulerAngles13 = rotation7.eulerAngles;
-				eulerAngles13.y = num10;
+				eulerAngles13.y = UnityEngine.Random.Range(0, 360);
 				rotation7.eulerAngles = eulerAngles13;
 				gameObject4.transform.rotation = rotation7;
-				float x7 = gameObject4.transform.position.x + UnityEngine.Random.Range(-0.2f, 0.2f);
 				Vector3 position15 = gameObject4.transform.position;
-				position15.x = x7;
+				position15.x += UnityEngine.Random.Range(-0.2f, 0.2f);
 				gameObject4.transform.position = position15;
-				float z7 = gameObject4.transform.position.z + UnityEngine.Random.Range(-0.2f, 0.2f);
 				Vector3 position16 = gameObject4.transform.position;
-				position16.z = z7;
+				position16.z += UnityEngine.Random.Range(-0.2f, 0.2f);
 				gameObject4.transform.position = position16;
 				gameObject4.transform.parent = transform;
 			}
@@ -236,12 +205,10 @@ public class LoadTraps : MonoBehaviour
 		num = UnityEngine.Random.Range(0, 100);
 		if (num < 20)
 		{
-			GameObject gameObject5 = null;
-			gameObject5 = (UnityEngine.Object.Instantiate(torch, transform.position, transform.rotation) as GameObject);
-			int num11 = 90 * UnityEngine.Random.Range(0, 5);
+			GameObject gameObject5 = (UnityEngine.Object.Instantiate(torch, transform.position, transform.rotation) as GameObject);
 			Quaternion rotation8 = gameObject5.transform.rotation;
 			Vector3 eulerAngles15 = rotation8.eulerAngles;
-			eulerAngles15.y = num11;
+			eulerAngles15.y = 90 * UnityEngine.Random.Range(0, 5);
 			rotation8.eulerAngles = eulerAngles15;
 			gameObject5.transform.rotation = rotation8;
 			gameObject5.transform.parent = transform;
@@ -280,21 +247,18 @@ public class LoadTraps : MonoBehaviour
 			for (num13 = UnityEngine.Random.Range(-1, 2); num13 == 0; num13 = UnityEngine.Random.Range(-1, 2))
 			{
 			}
-			float x8 = gameObject6.transform.position.x + (float)num13 * 0.4f;
 			Vector3 position17 = gameObject6.transform.position;
-			position17.x = x8;
+			position17.x += num13 * 0.4f;
 			gameObject6.transform.position = position17;
 			for (num13 = UnityEngine.Random.Range(-1, 2); num13 == 0; num13 = UnityEngine.Random.Range(-1, 2))
 			{
 			}
-			float z8 = gameObject6.transform.position.z + (float)num13 * 0.4f;
 			Vector3 position18 = gameObject6.transform.position;
-			position18.z = z8;
+			position18.z += num13 * 0.4f;
 			gameObject6.transform.position = position18;
-			int num14 = UnityEngine.Random.Range(0, 360);
 			Quaternion rotation9 = gameObject6.transform.rotation;
 			Vector3 eulerAngles17 = rotation9.eulerAngles;
-			eulerAngles17.y = num14;
+			eulerAngles17.y = UnityEngine.Random.Range(0, 360);
 			rotation9.eulerAngles = eulerAngles17;
 			gameObject6.transform.rotation = rotation9;
 		}
@@ -303,10 +267,9 @@ public class LoadTraps : MonoBehaviour
 		if (num < 15)
 		{
 			gameObject7 = (UnityEngine.Object.Instantiate(pot1, transform.position, transform.rotation) as GameObject);
-			int num15 = UnityEngine.Random.Range(0, 360);
 			Quaternion rotation10 = gameObject7.transform.rotation;
 			Vector3 eulerAngles19 = rotation10.eulerAngles;
-			eulerAngles19.y = num15;
+			eulerAngles19.y = UnityEngine.Random.Range(0, 360);
 			rotation10.eulerAngles = eulerAngles19;
 			gameObject7.transform.rotation = rotation10;
 			gameObject7.transform.parent = transform;
@@ -314,10 +277,9 @@ public class LoadTraps : MonoBehaviour
 		else if (num < 30)
 		{
 			gameObject7 = (UnityEngine.Object.Instantiate(pot3, transform.position, transform.rotation) as GameObject);
-			int num16 = UnityEngine.Random.Range(0, 360);
 			Quaternion rotation11 = gameObject7.transform.rotation;
 			Vector3 eulerAngles21 = rotation11.eulerAngles;
-			eulerAngles21.y = num16;
+			eulerAngles21.y = UnityEngine.Random.Range(0, 360);
 			rotation11.eulerAngles = eulerAngles21;
 			gameObject7.transform.rotation = rotation11;
 			gameObject7.transform.parent = transform;
