@@ -33,8 +33,7 @@ public class TrapRoomLoading : MonoBehaviour {
 		{
 			for (var x = 0; x < 7; ++x) 
 			{
-				GameObject cube1 = null;
-				cube1 = ((GameObject)(UnityEngine.Object.Instantiate(piece, transform.position, Quaternion.Euler(0, 0, 0))));
+				GameObject cube1 = (GameObject)UnityEngine.Object.Instantiate(piece, transform.position, Quaternion.Euler(0, 0, 0));
 				Vector3 vectormove = transform.TransformDirection(new Vector3(x*0.8f + 0.8f,0,y*0.8f+4));
 				cube1.transform.position = cube1.transform.position - vectormove;
 				cube1.transform.parent = transform;
@@ -42,7 +41,7 @@ public class TrapRoomLoading : MonoBehaviour {
 			}
 		}
 		
-		UnityEngine.Object.Destroy((((UnityEngine.Object)(Objects[24]))));
+		UnityEngine.Object.Destroy((UnityEngine.Object)Objects[24]);
 		
 		CreatePath();
 	}
@@ -66,7 +65,7 @@ public class TrapRoomLoading : MonoBehaviour {
 			lastDirection = direction;
 			LastPath[i % 49] = path;
 			i = i + 1;
-			UnityEngine.Object.Destroy((((UnityEngine.Object)(Objects[path]))));
+			UnityEngine.Object.Destroy((UnityEngine.Object)Objects[path]);
 		}
 	}
 	
